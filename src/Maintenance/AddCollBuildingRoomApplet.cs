@@ -3,10 +3,6 @@ using System.Collections;
 using System.Web.UI.WebControls;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Validation;
-using Welririx.Core.Logging;
-using Welririx.Diagnostics;
-using Welririx.Diagnostics.Trace;
 using Welririx.UI.Web.Controls;
 
 namespace Welririx.AssetManagement.Building

@@ -5,15 +5,9 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using Welririx;
-using Welririx.Utility;
 
 using Welririx.UI.Web.Controls;
-using Welririx.Presentation.Asset;
 using Welririx.Property;
-using Welririx.Contact;
-using Welririx.Controls;
-using Welririx.Controls.Browsecrumb;
-using Welririx.ClassGroup;
 using System.Data.SqlClient;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Web.UI.WebControls;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Validation;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Events;
 using Welririx.UI.Web.Controls;

@@ -1,10 +1,6 @@
 using System;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Validation;
-using Welririx.Core.Logging;
-using Welririx.Diagnostics;
-using Welririx.Diagnostics.Trace;
 using Welririx.UI.Web.Controls;
 
 

@@ -4,16 +4,11 @@ using System.Web;
 using System.Web.Security;
 using Welririx.AssetManagement.Building;
 using Welririx.AssetManagement;
-using Welririx.Application;
 using Welririx.Core; 
 using Welririx.Core.Business;
-using Welririx.Core.Security;
-using Welririx.Utility;
 using Welririx.UI.Web.Events;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web;
-using Welririx.Collections;
-using Welririx.MapService;
 using System.Data;
 
 namespace Welririx.AssetManagement.Building

@@ -2,7 +2,6 @@ namespace Welririx.AssetManagement.Building
 {
 	using Welririx.AssetManagement;
 	using Welririx.Core.Data;
-	using Welririx.Core.Security;
 	using Welririx.Core;
 	
 	/// <summary>

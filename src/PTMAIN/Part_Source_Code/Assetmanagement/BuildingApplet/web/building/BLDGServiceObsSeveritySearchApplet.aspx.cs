@@ -1,7 +1,6 @@
 namespace Welririx.AssetManagement.Building
 {
 	using System;
-	using Welririx.Core.Security;
 	using Welririx.Core.Data;
 	using Welririx.Core;
 	using Welririx.AssetManagement;

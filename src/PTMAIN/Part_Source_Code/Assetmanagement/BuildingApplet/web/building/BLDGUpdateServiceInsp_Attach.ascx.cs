@@ -5,14 +5,9 @@ namespace Welririx.AssetManagement.Building
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Welririx.Core;
-	using Welririx.Core.Security;
 	using Welririx.Core.Data;
-	using Welririx.Core.Data.Exceptions;
 	using Welririx.Core.Business;
-	using Welririx.Common.Enum;
-	using Welririx.Common.Util;
 
-	using Welririx.UI.Web.Containers;
 	using Welririx.UI.Web.Controls;
 	using Welririx.UI.Web;
 

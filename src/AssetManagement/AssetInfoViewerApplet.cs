@@ -1,0 +1,105 @@
+using System;
+using System.Collections;
+using Welririx.Core;
+using Welririx.Core.Business;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+
+namespace Welririx.AssetManagement
+{
+	/// <summary>
+	/// An asset's InfoViewer: its component (by the id InitInfoViewer names) loaded by key, saved with its collections.
+	/// </summary>
+	public class AssetInfoViewerApplet : ChildVisualApplet
+	{
+		protected int m_AssetCode;
+
+		protected virtual string m_APP_CREATESERVINSP
+		{
+			get { return ""; }
+		}
+
+		protected virtual string m_APP_CREATECOMPINSP
+		{
+			get { return ""; }
+		}
+
+		protected virtual string m_APP_CREATEASSET
+		{
+			get { return ""; }
+		}
+
+		protected virtual string m_PAGE_INFOVIEWER
+		{
+			get { return ""; }
+		}
+
+		protected IComponent InfoViewerComponent
+		{
+			get { return (IComponent)CompList.GetByID((string)GetStateValue("InfoViewerComponentName")); }
+		}
+
+		protected Result InitInfoViewer(object key, string componentId)
+		{
+			SaveStateValue("InfoViewerComponentName", componentId);
+			return Result.Success;
+		}
+
+		protected Result InitialLoad(int assetKey, int assetCode)
+		{
+			InfoViewerComponent.KeyValue = assetKey;
+			return InfoViewerComponent.LoadByKey();
+		}
+
+		// another asset of the same type has this ID
+		protected bool IsDuplicateID(IBaseAsset asset)
+		{
+			IBaseAsset other = (IBaseAsset)NewComponent(asset.GetType().FullName);
+			other.CopyFrom(asset);
+			Result result = other.Load();
+			return !result.IsNoDataFound && other.AssetKey != asset.AssetKey;
+		}
+
+		public virtual Result DefaultUpdateRule()
+		{
+			Result result = Result.Success;
+			if (ValidatePageControls())
+			{
+				IComponent asset = InfoViewerComponent;
+				asset.ProcessCollectionsRecursively = true;
+				result = asset.BeginTransaction("DefaultUpdate");
+				result += asset.Update();
+				if (result.IsSuccess)
+				{
+					asset.CommitTransaction("DefaultUpdate");
+					UpdateGridStates();
+				}
+				else
+					asset.RollBackTransaction("DefaultUpdate");
+			}
+			return result;
+		}
+
+		protected Result LoadSafetyMessageCollection()
+		{
+			return Result.Success;
+		}
+
+		protected void UpdateGridStates()
+		{
+			foreach (object value in VContext.ControlValues.Values)
+			{
+				if (value is GridState)
+					((GridState)value).Refresh(true);
+			}
+		}
+
+		protected ArrayList GetSelectedKeys(GridState state)
+		{
+			ArrayList keys = new ArrayList();
+			foreach (GridState.GridRow row in state.SelectedRows)
+				keys.Add(Converter.CastToInt(row.Key));
+			return keys;
+		}
+	}
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Reflection;
+using Welririx.Core.Data;
+
+namespace Welririx.Core.Business
+{
+	/// <summary>
+	/// Components of one type, loaded by the filters set on it (property name = value; a key of 1 is no filter).
+	/// Save adds new items with their owner's key, updates the rest and deletes the removed ones.
+	/// </summary>
+	public class ComponentCollection : IEnumerable
+	{
+		private ArrayList m_Items = new ArrayList();
+		private ArrayList m_Removed = new ArrayList();
+		private Hashtable m_Filters = new Hashtable();
+		private Type m_ItemType;
+		internal bool Stale = true;
+		internal bool Saved = true;
+		internal string OwnerProperty;
+
+		public ComponentCollection(Type itemType)
+		{
+			m_ItemType = itemType;
+		}
+
+		public Type ItemType
+		{
+			get { return m_ItemType; }
+		}
+
+		public int Count
+		{
+			get { return m_Items.Count; }
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return ((ArrayList)m_Items.Clone()).GetEnumerator();
+		}
+
+		public Result Add(IComponent item)
+		{
+			m_Items.Add(item);
+			m_Removed.Remove(item);
+			return Result.Success;
+		}
+
+		public Result Remove(IComponent item)
+		{
+			if (m_Items.Contains(item))
+			{
+				m_Items.Remove(item);
+				m_Removed.Add(item);
+			}
+			return Result.Success;
+		}
+
+		public void Clear()
+		{
+			m_Removed.AddRange(m_Items);
+			m_Items.Clear();
+		}
+
+		public Result SetProperty(string name, object value)
+		{
+			m_Filters[name] = value;
+			return Result.Success;
+		}
+
+		public virtual Result Load()
+		{
+			Result result = Result.Success;
+			Component.Map map = Component.MapOf(m_ItemType);
+			string where = "1 = 1";
+			ArrayList values = new ArrayList();
+			foreach (DictionaryEntry filter in m_Filters)
+			{
+				object value = filter.Value is Component ? ((Component)filter.Value).KeyValue : filter.Value;
+				if (!(value is int && (int)value == 1))
+				{
+					where += " AND " + map.ByName[filter.Key] + " = @p" + values.Count;
+					values.Add(value);
+				}
+			}
+			DataTable table = Database.Query("SELECT * FROM " + map.Table + " WHERE " + where + " ORDER BY " + map.Attribute.Key, values.ToArray());
+			m_Items.Clear();
+			m_Removed.Clear();
+			foreach (DataRow row in table.Rows)
+			{
+				Component item = (Component)Activator.CreateInstance(m_ItemType);
+				item.Fill(row);
+				m_Items.Add(item);
+			}
+			if (table.Rows.Count == 0)
+				result = Result.NoDataFound;
+			return result;
+		}
+
+		internal Result Save(int ownerKey)
+		{
+			Result result = Result.Success;
+			foreach (Component item in m_Removed)
+			{
+				if (item.KeyValue > 1)
+					result += item.Delete();
+			}
+			m_Removed.Clear();
+			foreach (Component item in m_Items)
+			{
+				item.SetProperty(OwnerProperty, ownerKey);
+				result += item.KeyValue > 1 ? item.Update() : item.Add();
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,31 @@
+-- Welririx building module. Keys start above 1: a key of 1 means "none".
+CREATE TABLE asset_type (code INTEGER PRIMARY KEY, description TEXT);
+INSERT INTO asset_type VALUES (96, 'Building');
+
+CREATE TABLE asset (
+	asset_key INTEGER PRIMARY KEY AUTOINCREMENT, asset_type INTEGER, unit_id TEXT, description TEXT, status TEXT,
+	installed_date TEXT, expire_date TEXT, expired_by TEXT, ownership TEXT, as_built TEXT, budget_number TEXT,
+	area TEXT, sub_area TEXT, district TEXT, location TEXT, map_number TEXT, parcel TEXT,
+	x_coordinate REAL, y_coordinate REAL, z_coordinate REAL, address_qualifier TEXT, comments TEXT,
+	site_key INTEGER DEFAULT 1, floor_key INTEGER DEFAULT 1, room_key INTEGER DEFAULT 1);
+
+CREATE TABLE bldg_floor (
+	floor_key INTEGER PRIMARY KEY AUTOINCREMENT, building_key INTEGER, floor_id TEXT, description TEXT, position INTEGER,
+	area_size REAL, area_unit TEXT, building_use TEXT, construction_type TEXT, comments TEXT);
+
+CREATE TABLE bldg_room (
+	room_key INTEGER PRIMARY KEY AUTOINCREMENT, building_key INTEGER, floor_key INTEGER, room_id TEXT, description TEXT,
+	room_type TEXT, building_use TEXT, flooring_type TEXT, ceiling_type TEXT, ceiling_height REAL, construction_type TEXT,
+	depth REAL, width REAL, maximum_occupancy INTEGER, area_size REAL, area_unit TEXT, comments TEXT);
+
+CREATE TABLE address (address_key INTEGER PRIMARY KEY AUTOINCREMENT, street TEXT, city TEXT, postal_code TEXT);
+
+CREATE TABLE asset_address (asset_address_key INTEGER PRIMARY KEY AUTOINCREMENT, asset_key INTEGER, address_key INTEGER);
+
+CREATE TABLE bldg_component_type (code TEXT PRIMARY KEY, description TEXT);
+INSERT INTO bldg_component_type VALUES ('ROOF', 'Roof'), ('HVAC', 'Heating, ventilation and air conditioning'),
+	('ELEC', 'Electrical'), ('PLUMB', 'Plumbing'), ('STRUCT', 'Structure');
+
+CREATE TABLE bldg_link_component (link_key INTEGER PRIMARY KEY AUTOINCREMENT, asset_key INTEGER, component_type TEXT);
+
+INSERT INTO sqlite_sequence (name, seq) SELECT name, 1 FROM sqlite_master WHERE type = 'table' AND sql LIKE '%AUTOINCREMENT%';

@@ -1,0 +1,11 @@
+<%@ Page Language="C#" Inherits="Welririx.UI.Web.HomePage" %>
+<html>
+<head><title>Welririx</title><link rel="stylesheet" href="site.css" /></head>
+<body>
+	<h1>Welririx: buildings</h1>
+	<p class="message"><%= Server.HtmlEncode(Request.QueryString["msg"] ?? "") %></p>
+	<ul>
+		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.BuildingAssetApplet">Create Building</a></li>
+	</ul>
+</body>
+</html>
