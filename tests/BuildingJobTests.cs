@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Welririx.Core.Data;
+using System.Linq;
 using Xunit;
 
 namespace Welririx.Tests
@@ -26,6 +29,23 @@ namespace Welririx.Tests
 			browser.Post(new { EBUnitID = id, EBAssetDescription = description, EBArea = area }, "btnNext");
 			Assert.Contains("BuildingAssetAdd.aspx", browser.Url);
 			return browser.Post(button: "btnFinish");
+		}
+
+		private Browser OpenBuilding(string id, string description = "")
+		{
+			return CreateBuilding(id, description).Post(button: "btnOpen");
+		}
+
+		private Browser Tab(Browser browser, string tab)
+		{
+			browser.Post(target: "TPViewer", argument: tab);
+			Assert.DoesNotContain("Error:", browser.Text);
+			return browser;
+		}
+
+		private static string Messages(Browser browser)
+		{
+			return string.Join("|", Regex.Matches(browser.Html, "class=\"(message|validation)\">([^<]*)").Cast<Match>().Select(m => m.Groups[2].Value));
 		}
 
 		private object Stored(string column, string id)
@@ -64,6 +84,111 @@ namespace Welririx.Tests
 			browser.Post(new { EBUnitID = "B-110", EBAssetDescription = "Renamed" }, "btnSave");
 			Assert.Contains("This ID exists already", browser.Text);
 			Assert.Equal("Store west", Stored("description", "B-111"));
+		}
+	
+		[Fact]
+		public void LookUpBuildings()
+		{
+			CreateBuilding("B-200", "Depot", "Zeta");
+			Browser browser = new Browser(m_Site).Start("Welririx.AssetManagement.Building.LookupBuildingAsset");
+			browser.Post(new { EBBuildingID = "b-2" }, "btnSearch");
+			Assert.Contains("tab current\" href=\"javascript:__doPostBack(&#39;_ctl0$gdSearchTabPane&#39;,&#39;List&#39;)", browser.Html);
+			Assert.Contains("Depot", browser.Text);
+			browser.Post(target: "gdSearchTabPane", argument: "Search").Post(new { EBBuildingID = "", EBArea = "zet" }, "btnSearch");
+			Assert.Single(browser.Keys("gdSearch", "s"));
+			browser.Post(target: "gdSearchTabPane", argument: "Search").Post(new { EBArea = "ZZZ" }, "btnSearch");
+			Assert.Contains("No records found.", browser.Text);
+			Assert.Empty(browser.Keys("gdSearch", "s"));
+
+			browser.Post(target: "gdSearchTabPane", argument: "Search").Post(new { EBArea = "Zeta" }, "btnSearch");
+			browser.Post(target: "gdSearch", argument: "s:" + browser.Keys("gdSearch", "s")[0]);
+			Assert.Contains("BuildingAssetInfoViewer.aspx", browser.Url);
+			Assert.Equal("B-200", browser.Value("EBUnitID"));
+		}
+
+		[Fact]
+		public void InfoViewerTabsKeepWhatIsSaved()
+		{
+			Browser browser = OpenBuilding("B-210", "Tabs");
+			foreach (string tab in new[] { "tpRoom", "tpAssocAsset", "tpAddresses", "tpComponents", "tpFloor", "tpLocation" })
+				Tab(browser, tab);
+			Tab(browser, "tpAssociated").Post(new Dictionary<string, string> { { "gdSafetyMessages$new$gcSortOrder", "1" }, { "gdSafetyMessages$new$gcMessage", "Asbestos in roof" } }, target: "gdSafetyMessages", argument: "i");
+			Tab(browser, "tpComments").Post(new { HTMLComments1 = "Built 1960" }, "btnSave");
+			Tab(browser, "tpAttach").Upload("acAssetAttachments", "plan.txt", "floor plan");
+
+			browser.Start("Welririx.AssetManagement.Building.LookupBuildingAsset").Post(new { EBBuildingID = "B-210" }, "btnSearch");
+			browser.Post(target: "gdSearch", argument: "s:" + browser.Keys("gdSearch", "s")[0]);
+			Assert.Contains("Asbestos in roof", Tab(browser, "tpAssociated").Text);
+			Assert.Equal("Built 1960", Tab(browser, "tpComments").Fields().Single(f => f.Key.EndsWith("HTMLComments1")).Value);
+			Match link = Regex.Match(Tab(browser, "tpAttach").Html, "href=\"([^\"]*attachment=[^\"]*)\">plan.txt<");
+			Assert.Equal("floor plan", browser.Download(link.Groups[1].Value));
+		}
+
+		private Browser AddFloor(Browser browser, string floorId, string description = "")
+		{
+			Tab(browser, "tpFloor").Post(target: "gdFloor", argument: "a");
+			return browser.Post(new { ebFloorID = floorId, ebDescription = description }, "button1");
+		}
+
+		private Browser AddRoom(Browser browser, string roomId, string floorId)
+		{
+			Tab(browser, "tpRoom").Post(target: "gdRoom", argument: "a");
+			return browser.Post(new { ebRoomID = roomId, ebFloorID = floorId }, "button1");
+		}
+
+		[Fact]
+		public void FloorsAddEditDelete()
+		{
+			Browser browser = OpenBuilding("B-220");
+			AddFloor(browser, "F1", "Ground");
+			AddFloor(browser, "F2", "First");
+			AddFloor(browser, "F1");
+			Assert.Contains("Duplicate Floor ID found", Messages(browser));
+			browser.Post(button: "button2");
+			string[] keys = browser.Keys("gdFloor", "u");
+			Assert.Equal(2, keys.Length);
+
+			browser.Post(target: "gdFloor", argument: "u:" + keys[1]);
+			Assert.Contains("disabled", Regex.Match(browser.Html, "<input name=\"ebFloorID\"[^>]*>").Value);
+			browser.Post(new { ebDescription = "First floor" }, "button1");
+			Assert.Contains("First floor", browser.Text);
+
+			AddRoom(browser, "R1", "F1");
+			Tab(browser, "tpFloor").Post(target: "gdFloor", argument: "d:" + keys[0]);
+			Assert.Contains("This floor has rooms", Messages(browser));
+			browser.Post(button: "btnBoxCancel");
+			Assert.Equal(keys, browser.Keys("gdFloor", "u"));
+			browser.Post(target: "gdFloor", argument: "d:" + keys[0]).Post(button: "btnBoxOk");
+			Assert.Equal(new[] { keys[1] }, browser.Keys("gdFloor", "u"));
+			browser.Post(target: "gdFloor", argument: "d:" + keys[1]);
+			Assert.Empty(browser.Keys("gdFloor", "u"));
+			Assert.Empty(Messages(browser));
+		}
+
+		[Fact]
+		public void RoomsAddEdit()
+		{
+			Browser browser = OpenBuilding("B-230");
+			AddFloor(browser, "F1");
+			AddFloor(browser, "F2");
+			Tab(browser, "tpRoom").Post(target: "gdRoom", argument: "a");
+			browser.Post(new { ebRoomID = "R1" }, "btnFloorPopup");
+			browser.Post(target: "gAssetPopup", argument: "s:F1");
+			Assert.Equal("F1", browser.Value("ebFloorID"));
+			Assert.Equal("R1", browser.Value("ebRoomID"));
+			browser.Post(button: "button1");
+			AddRoom(browser, "R2", "f2");
+			AddRoom(browser, "R3", "F9");
+			Assert.Contains("That floor is not in this building.", Messages(browser));
+			browser.Post(new { ebRoomID = "R1", ebFloorID = "F2" }, "button1");
+			Assert.Contains("Duplicate Room ID found", Messages(browser));
+			browser.Post(button: "button2");
+
+			browser.Post(target: "gdRoom", argument: "u:" + browser.Keys("gdRoom", "u")[0]);
+			Assert.Equal("F1", browser.Value("ebFloorID"));
+			browser.Post(new { ebDescription = "Lobby" }, "button1");
+			Assert.Matches("R1 +F1 +Lobby", browser.Text);
+			Assert.Matches("R2 +F2", browser.Text);
 		}
 	}
 }

@@ -119,11 +119,9 @@ namespace Welririx.Tests
 		public Browser Post(object values = null, string button = null, string target = null, string argument = "")
 		{
 			Dictionary<string, string> fields = Fields();
-			if (values != null)
-			{
-				foreach (var property in values.GetType().GetProperties())
-					fields[Name(fields.Keys, property.Name)] = property.GetValue(values).ToString();
-			}
+			IDictionary<string, string> given = values as IDictionary<string, string> ?? (values ?? new object()).GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(values).ToString());
+			foreach (KeyValuePair<string, string> value in given)
+				fields[Name(fields.Keys, value.Key)] = value.Value;
 			if (button != null)
 				fields[Name(Regex.Matches(Html, "type=\"submit\" name=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value), button)] = button;
 			if (target != null)
@@ -132,6 +130,29 @@ namespace Welririx.Tests
 				fields["__EVENTARGUMENT"] = argument;
 			}
 			return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(fields) });
+		}
+
+		// uploads a file through an attachments control
+		public Browser Upload(string control, string fileName, string content)
+		{
+			string name = Regex.Match(Html, "name=\"([^\"]*" + control + ")\\$file\"").Groups[1].Value;
+			MultipartFormDataContent form = new MultipartFormDataContent();
+			foreach (KeyValuePair<string, string> field in Fields())
+				form.Add(new StringContent(field.Value), field.Key);
+			form.Add(new StringContent("Attach"), name);
+			form.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(content)), name + "$file", fileName);
+			return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = form });
+		}
+
+		// the keys of a grid's row links of one kind: u (edit), d (delete), s (select)
+		public string[] Keys(string grid, string kind)
+		{
+			return Regex.Matches(Html, grid + "&#39;,&#39;" + kind + ":([^&]*)&#39;").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+		}
+
+		public string Download(string link)
+		{
+			return m_Client.GetStringAsync(new Uri(new Uri(Url), WebUtility.HtmlDecode(link))).Result;
 		}
 
 		private static string Attribute(string tag, string name)

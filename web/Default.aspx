@@ -6,6 +6,7 @@
 	<p class="message"><%= Server.HtmlEncode(Request.QueryString["msg"] ?? "") %></p>
 	<ul>
 		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.BuildingAssetApplet">Create Building</a></li>
+		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.LookupBuildingAsset">Look up Buildings</a></li>
 	</ul>
 </body>
 </html>

@@ -41,6 +41,7 @@ namespace Welririx.AssetManagement
 		private BuildingRoomCollection m_Rooms;
 		private AssetAddressCollection m_Addresses;
 		private AssetCollection m_Associated;
+		private SafetyMessageCollection m_SafetyMessages;
 
 		[Column("asset_key")] public int AssetKey { get; set; } = 1;
 		[Column("asset_type")] public AssetTypeCode AssetType { get { return m_AssetType; } }
@@ -88,6 +89,7 @@ namespace Welririx.AssetManagement
 		public BuildingRoomCollection BuildingRooms { get { return Owned(ref m_Rooms, "Building"); } }
 		public AssetAddressCollection AssetAddresses { get { return Owned(ref m_Addresses, "Asset"); } }
 		public IAssetCollection AssociatedAssets { get { return Owned(ref m_Associated, "Site", false); } }
+		public SafetyMessageCollection SafetyMessages { get { return Owned(ref m_SafetyMessages, "Asset"); } }
 
 		public Result LoadByID()
 		{
@@ -114,6 +116,24 @@ namespace Welririx.AssetManagement
 		public int Site
 		{
 			set { SetProperty("Site", value); }
+		}
+	}
+
+	[Table("asset_safety_message", "message_key")]
+	public class SafetyMessage : Component
+	{
+		private Asset m_Asset;
+
+		[Column("message_key")] public int MessageKey { get; set; } = 1;
+		[Column("asset_key")] public Asset Asset { get { return Ref(ref m_Asset); } }
+		[Column("sort_order")] public int SortOrder { get; set; }
+		[Column("message")] public string Message { get; set; } = "";
+	}
+
+	public class SafetyMessageCollection : ComponentCollection
+	{
+		public SafetyMessageCollection() : base(typeof(SafetyMessage))
+		{
 		}
 	}
 

@@ -34,9 +34,9 @@ namespace Welririx.AssetManagement
 			get { return ""; }
 		}
 
-		protected IComponent InfoViewerComponent
+		protected IBusinessComponent InfoViewerComponent
 		{
-			get { return (IComponent)CompList.GetByID((string)GetStateValue("InfoViewerComponentName")); }
+			get { return (IBusinessComponent)CompList.GetByID((string)GetStateValue("InfoViewerComponentName")); }
 		}
 
 		protected Result InitInfoViewer(object key, string componentId)
@@ -65,7 +65,7 @@ namespace Welririx.AssetManagement
 			Result result = Result.Success;
 			if (ValidatePageControls())
 			{
-				IComponent asset = InfoViewerComponent;
+				IBusinessComponent asset = InfoViewerComponent;
 				asset.ProcessCollectionsRecursively = true;
 				result = asset.BeginTransaction("DefaultUpdate");
 				result += asset.Update();
@@ -80,9 +80,13 @@ namespace Welririx.AssetManagement
 			return result;
 		}
 
+		// the asset's safety messages, for the grid bound to them
 		protected Result LoadSafetyMessageCollection()
 		{
-			return Result.Success;
+			Result result = Result.Success;
+			if (InfoViewerComponent.GetProperty("SafetyMessages") == null)
+				result = Result.NoDataFound;
+			return result;
 		}
 
 		protected void UpdateGridStates()

@@ -6,7 +6,7 @@ using Welririx.AssetManagement.Building;
 
 namespace Welririx.AssetManagement
 {
-	public interface IBaseAsset : IComponent
+	public interface IBaseAsset : IBusinessComponent
 	{
 		int AssetKey { get; set; }
 		string ID { get; set; }
@@ -26,7 +26,7 @@ namespace Welririx.AssetManagement
 		AssetAddressCollection AssetAddresses { get; }
 	}
 
-	public interface IAssetAddress : IComponent
+	public interface IAssetAddress : IBusinessComponent
 	{
 		Welririx.Property.Address Address { get; }
 	}

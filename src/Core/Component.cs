@@ -32,22 +32,52 @@ namespace Welririx.Core.Business
 		}
 	}
 
+	// what a component and a collection of them both do
 	public interface IComponent
+	{
+		Result SetProperty(string path, object value);
+		Result LoadByKey();
+		Result Load();
+		Result Update();
+		Result BeginTransaction(string name);
+		Result CommitTransaction(string name);
+		Result RollBackTransaction(string name);
+	}
+
+	// one row
+	public interface IBusinessComponent : IComponent
 	{
 		int KeyValue { get; set; }
 		bool AutoLoad { get; set; }
 		bool ProcessCollectionsRecursively { get; set; }
-		Result SetProperty(string path, object value);
 		object GetProperty(string path);
-		Result LoadByKey();
-		Result Load();
 		Result Add();
-		Result Update();
 		Result Delete();
-		Result CopyFrom(IComponent other, bool includeKey = true);
-		Result BeginTransaction(string name);
-		Result CommitTransaction(string name);
-		Result RollBackTransaction(string name);
+		Result CopyFrom(IBusinessComponent other, bool includeKey = true);
+	}
+
+	/// <summary>
+	/// The transactions of components and collections: nested names count, the outermost commit commits.
+	/// </summary>
+	public abstract class Transactional
+	{
+		public Result BeginTransaction(string name)
+		{
+			Database.Begin();
+			return Result.Success;
+		}
+
+		public Result CommitTransaction(string name)
+		{
+			Database.Commit();
+			return Result.Success;
+		}
+
+		public Result RollBackTransaction(string name)
+		{
+			Database.Rollback();
+			return Result.Success;
+		}
 	}
 
 	/// <summary>
@@ -83,7 +113,7 @@ namespace Welririx.Core.Business
 	/// A business component: one row of the table its [Table] names, a [Column] property per stored column.
 	/// References are child components stored by key; they load their values when first read after their owner loaded.
 	/// </summary>
-	public abstract class Component : IComponent
+	public abstract class Component : Transactional, IBusinessComponent
 	{
 		internal class Map
 		{
@@ -101,7 +131,6 @@ namespace Welririx.Core.Business
 
 		public bool AutoLoad { get; set; } = true;
 		public bool ProcessCollectionsRecursively { get; set; }
-		public string CurrentUser { get; set; }
 
 		internal static Map MapOf(Type type)
 		{
@@ -300,7 +329,7 @@ namespace Welririx.Core.Business
 			return result;
 		}
 
-		public Result CopyFrom(IComponent other, bool includeKey = true)
+		public Result CopyFrom(IBusinessComponent other, bool includeKey = true)
 		{
 			foreach (PropertyInfo property in MyMap.Columns)
 			{
@@ -329,24 +358,6 @@ namespace Welririx.Core.Business
 		public object GetProperty(string path)
 		{
 			return ReadPath(this, path);
-		}
-
-		public Result BeginTransaction(string name)
-		{
-			Database.Begin();
-			return Result.Success;
-		}
-
-		public Result CommitTransaction(string name)
-		{
-			Database.Commit();
-			return Result.Success;
-		}
-
-		public Result RollBackTransaction(string name)
-		{
-			Database.Rollback();
-			return Result.Success;
 		}
 
 		public static PropertyInfo FindProperty(Type type, string name)

@@ -7,10 +7,11 @@ using Welririx.Core.Data;
 namespace Welririx.Core.Business
 {
 	/// <summary>
-	/// Components of one type, loaded by the filters set on it (property name = value; a key of 1 is no filter).
+	/// Components of one type, loaded by the filters set on it (property name = value; a key of 1 is no filter;
+	/// text ending in % matches by prefix).
 	/// Save adds new items with their owner's key, updates the rest and deletes the removed ones.
 	/// </summary>
-	public class ComponentCollection : IEnumerable
+	public class ComponentCollection : Transactional, IComponent, IEnumerable
 	{
 		private ArrayList m_Items = new ArrayList();
 		private ArrayList m_Removed = new ArrayList();
@@ -80,7 +81,7 @@ namespace Welririx.Core.Business
 				object value = filter.Value is Component ? ((Component)filter.Value).KeyValue : filter.Value;
 				if (!(value is int && (int)value == 1))
 				{
-					where += " AND " + map.ByName[filter.Key] + " = @p" + values.Count;
+					where += " AND " + map.ByName[filter.Key] + (value is string && ((string)value).EndsWith("%") ? " LIKE @p" : " = @p") + values.Count;
 					values.Add(value);
 				}
 			}
@@ -98,6 +99,17 @@ namespace Welririx.Core.Business
 			return result;
 		}
 
+		public Result LoadByKey()
+		{
+			return Load();
+		}
+
+		public Result Update()
+		{
+			return Save(1);
+		}
+
+		// a new item takes the owner's key (none: 1 leaves it as it is)
 		internal Result Save(int ownerKey)
 		{
 			Result result = Result.Success;
@@ -109,7 +121,8 @@ namespace Welririx.Core.Business
 			m_Removed.Clear();
 			foreach (Component item in m_Items)
 			{
-				item.SetProperty(OwnerProperty, ownerKey);
+				if (ownerKey > 1)
+					item.SetProperty(OwnerProperty, ownerKey);
 				result += item.KeyValue > 1 ? item.Update() : item.Add();
 			}
 			return result;

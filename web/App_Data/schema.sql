@@ -22,6 +22,10 @@ CREATE TABLE address (address_key INTEGER PRIMARY KEY AUTOINCREMENT, street TEXT
 
 CREATE TABLE asset_address (asset_address_key INTEGER PRIMARY KEY AUTOINCREMENT, asset_key INTEGER, address_key INTEGER);
 
+CREATE TABLE asset_safety_message (message_key INTEGER PRIMARY KEY AUTOINCREMENT, asset_key INTEGER, sort_order INTEGER, message TEXT);
+
+CREATE TABLE attachment (attachment_key INTEGER PRIMARY KEY AUTOINCREMENT, owner_table TEXT, owner_key INTEGER, file_name TEXT, content BLOB);
+
 CREATE TABLE bldg_component_type (code TEXT PRIMARY KEY, description TEXT);
 INSERT INTO bldg_component_type VALUES ('ROOF', 'Roof'), ('HVAC', 'Heating, ventilation and air conditioning'),
 	('ELEC', 'Electrical'), ('PLUMB', 'Plumbing'), ('STRUCT', 'Structure');

@@ -19,6 +19,14 @@
 	</w:GroupBox>
 	<w:TabPane ID="TPViewer" runat="server">
 		<w:TabPage ID="tpLocation" Caption="Location" Method="Rule_swpLocation" runat="server" />
+		<w:TabPage ID="tpAssociated" Caption="Associated" Method="Rule_swpAssociated" runat="server" />
+		<w:TabPage ID="tpAttach" Caption="Attachments" Method="Rule_swpAttach" runat="server" />
+		<w:TabPage ID="tpComments" Caption="Comments" Method="Rule_swpComments" runat="server" />
+		<w:TabPage ID="tpFloor" Caption="Floors" Method="Rule_swpFloor" runat="server" />
+		<w:TabPage ID="tpRoom" Caption="Rooms" Method="Rule_swpRoom" runat="server" />
+		<w:TabPage ID="tpAssocAsset" Caption="Associated Assets" Method="Rule_swpAssocAsset" runat="server" />
+		<w:TabPage ID="tpAddresses" Caption="Addresses" Method="Rule_swpAddresses" runat="server" />
+		<w:TabPage ID="tpComponents" Caption="Components" Method="Rule_swpComponents" runat="server" />
 	</w:TabPane>
 </form></body>
 </html>

@@ -15,7 +15,7 @@ namespace Welririx.AssetManagement.Building
 		Result AddAsset();
 	}
 
-	public interface IBuildingFloorBase : IComponent
+	public interface IBuildingFloorBase : IBusinessComponent
 	{
 		string FloorID { get; }
 		int FloorDetailKey { set; }
@@ -23,7 +23,7 @@ namespace Welririx.AssetManagement.Building
 		Building Building { get; }
 	}
 
-	public interface IBuildingFloor : IComponent
+	public interface IBuildingFloor : IBusinessComponent
 	{
 		string FloorID { get; set; }
 		int FloorDetailKey { get; set; }
@@ -44,7 +44,7 @@ namespace Welririx.AssetManagement.Building
 		Result Remove(IComponent item);
 	}
 
-	public interface IBuildingRoom : IComponent
+	public interface IBuildingRoom : IBusinessComponent
 	{
 		string RoomID { get; set; }
 		int RoomDetailKey { get; set; }
@@ -75,7 +75,7 @@ namespace Welririx.AssetManagement.Building
 		Result Load();
 	}
 
-	public interface IBLDGLinkComponentBase : IComponent
+	public interface IBLDGLinkComponentBase : IBusinessComponent
 	{
 		CodeValue ComponentType { get; }
 	}

@@ -31,6 +31,7 @@ namespace Welririx.UI.Web
 		public string Title = "";
 		public ArrayList Messages = new ArrayList();
 		public Hashtable ValidationMessages = new Hashtable();
+		public Hashtable DisabledControls = new Hashtable();
 		public EventDelegate MessageBoxDelegate;
 		public bool IsNewWindow;
 		public bool IsClean;
@@ -248,14 +249,13 @@ namespace Welririx.UI.Web
 		#region Components and state
 		public IComponent NewComponent(string moniker)
 		{
-			return NewComponent(moniker, CurrentUser);
+			return (IComponent)Activator.CreateInstance(Type.GetType(moniker, true));
 		}
 
+		// every user sees the same data: there is no security service here
 		public IComponent NewComponent(string moniker, string user)
 		{
-			Component component = (Component)Activator.CreateInstance(Type.GetType(moniker, true));
-			component.CurrentUser = user;
-			return component;
+			return NewComponent(moniker);
 		}
 
 		public object GetStateValue(string name)

@@ -93,13 +93,14 @@ namespace Welririx.UI.Web.Controls
 	}
 
 	/// <summary>
-	/// Raises its Rule with its Argument.
+	/// Raises its Rule with its Argument, as its own or (popup buttons) as the Source control.
 	/// </summary>
 	public class Button : WebControl, IPostBackEventHandler
 	{
 		public string Text { get; set; } = "";
 		public string Rule { get; set; } = "";
 		public string Argument { get; set; }
+		public string Source { get; set; }
 
 		protected override void Render(HtmlTextWriter writer)
 		{
@@ -108,7 +109,7 @@ namespace Welririx.UI.Web.Controls
 
 		public void RaisePostBackEvent(string argument)
 		{
-			((Page)Page).RaiseRule(Rule, ID, Argument == null ? new object[0] : new object[] { Argument });
+			((Page)Page).RaiseRule(Rule, Source ?? ID, Argument == null ? new object[0] : new object[] { Argument });
 		}
 	}
 
@@ -128,6 +129,10 @@ namespace Welririx.UI.Web.Controls
 	}
 
 	public class NavigationBar : Panel
+	{
+	}
+
+	public class SearchGridLayout : Panel
 	{
 	}
 
@@ -181,7 +186,15 @@ namespace Welririx.UI.Web.Controls
 	{
 	}
 
-	public class AttachmentsCtl : WebControl
+	public class SearchRange : WebControl
+	{
+	}
+
+	public class UserControlContainer : WebControl
+	{
+	}
+
+	public class GridMapCoordinatorControl : WebControl
 	{
 	}
 }

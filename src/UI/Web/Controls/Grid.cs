@@ -265,7 +265,7 @@ namespace Welririx.UI.Web.Controls
 				((Page)Page).RaiseRule(rule, ID, args);
 		}
 
-		// a new item of the bound collection from the insert row's cells
+		// a new item of the bound collection from the insert row's cells; a cell that does not convert is refused
 		private void InsertItem(GridState state)
 		{
 			ComponentCollection collection = state.Collection;
@@ -275,8 +275,16 @@ namespace Welririx.UI.Web.Controls
 				foreach (GridColumn column in Columns)
 				{
 					string text = Page.Request.Form[UniqueID + "$new$" + column.ID];
-					if (text != null && column.Bind != "")
-						item.SetProperty(column.Bind, text);
+					try
+					{
+						if (text != null && column.Bind != "")
+							item.SetProperty(column.Bind, text);
+					}
+					catch (Exception exception) when (exception is FormatException || exception is OverflowException)
+					{
+						Applet.OpenMessageBox("Not a valid " + column.Caption + ": " + text);
+						return;
+					}
 				}
 				collection.Add(item);
 			}

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Web;
 using System.Web.UI;
+using System.Web.UI.WebControls;
 using Welririx.Core;
 using Welririx.Core.Data;
 
@@ -72,7 +73,11 @@ namespace Welririx.UI.Web.Controls
 			}
 			Applet.Attach(this);
 			if (Applet.ViewUrl.EndsWith(".ascx"))
-				Form.Controls.Add(LoadControl(Applet.ViewUrl));
+			{
+				Control view = LoadControl(Applet.ViewUrl);
+				view.ID = "_ctl0";
+				Form.Controls.Add(view);
+			}
 			foreach (TabPane pane in FindAll(this, typeof(TabPane)))
 				pane.Restore();
 			AddMessageBox();
@@ -115,6 +120,8 @@ namespace Welririx.UI.Web.Controls
 				text = ControlValues.Contains(control.ID) ? Converter.CastToString(ControlValues[control.ID]) : (control.Bind != "" ? BoundText(control) : control.Text);
 			ControlValues[control.ID] = control.Text = text;
 			m_Shown[control] = text;
+			if (Applet.DisabledControls.Contains(control.ID))
+				((WebControl)control).Enabled = false;
 		}
 
 		private string BoundText(IValueControl control)
@@ -188,6 +195,10 @@ namespace Welririx.UI.Web.Controls
 				else
 					control.Text = Converter.CastToString(ControlValues[control.ID]);
 				ControlValues[control.ID] = control.Text;
+				if (((WebControl)control).Enabled)
+					Applet.DisabledControls.Remove(control.ID);
+				else
+					Applet.DisabledControls[control.ID] = true;
 			}
 			foreach (Grid grid in FindAll(this, typeof(Grid)))
 				grid.Show();

@@ -81,8 +81,10 @@ namespace Welririx.UI.Web.Controls
 		public void RaisePostBackEvent(string pageId)
 		{
 			TabPage page = Welririx.UI.Web.Controls.Page.Find(this, pageId) as TabPage;
-			if (page != null)
+			if (page != null && page.Method != "")
 				((Page)Page).RaiseRule(page.Method, ID, pageId);
+			else
+				Show(pageId, null);
 		}
 	}
 
@@ -102,8 +104,10 @@ namespace Welririx.UI.Web.Controls
 		{
 			if (m_Url != url)
 			{
+				Control content = Page.LoadControl(url);
+				content.ID = ID + "_content";
 				Controls.Clear();
-				Controls.Add(Page.LoadControl(url));
+				Controls.Add(content);
 				m_Url = url;
 			}
 		}
