@@ -190,5 +190,76 @@ namespace Welririx.Tests
 			Assert.Matches("R1 +F1 +Lobby", browser.Text);
 			Assert.Matches("R2 +F2", browser.Text);
 		}
+	
+		private static Dictionary<string, string> Checked(Browser browser, string grid, string key)
+		{
+			return new Dictionary<string, string> { { Regex.Match(browser.Html, "name=\"([^\"]*" + grid + "\\$sel)\" value=\"" + key + "\"").Groups[1].Value, key } };
+		}
+
+		private Browser Reopen(string id)
+		{
+			Browser browser = new Browser(m_Site).Start("Welririx.AssetManagement.Building.LookupBuildingAsset").Post(new { EBBuildingID = id }, "btnSearch");
+			return browser.Post(target: "gdSearch", argument: "s:" + browser.Keys("gdSearch", "s")[0]);
+		}
+
+		[Fact]
+		public void AddressesLinkUnlink()
+		{
+			Tab(OpenBuilding("B-300"), "tpAddresses").Post(target: "gAddressesGrid", argument: "a").Post(new { ebNewStreet = "1 Main St", ebNewCity = "Springfield" }, "btnAdd");
+			Browser browser = Tab(OpenBuilding("B-310"), "tpAddresses").Post(target: "gAddressesGrid", argument: "a");
+			browser.Post(button: "btnAdd");
+			Assert.Contains("Required", Messages(browser));
+			browser.Post(new { ebNewStreet = "9 New Rd" }, "btnAdd");
+			browser.Post(target: "gAddressesGrid", argument: "a").Post(new { ebStreet = "1 main" }, "btnSearch");
+			string existing = Assert.Single(browser.Keys("gAddresses", "s"));
+			browser.Post(target: "gAddresses", argument: "s:" + existing);
+			browser.Post(target: "gAddressesGrid", argument: "a").Post(new { ebStreet = "1 main" }, "btnSearch").Post(target: "gAddresses", argument: "s:" + existing);
+			Assert.Equal(2, browser.Keys("gAddressesGrid", "d").Length);
+			Assert.Contains("Springfield", browser.Text);
+
+			browser.Post(target: "gAddressesGrid", argument: "d:" + existing);
+			Assert.DoesNotContain("Springfield", Tab(Reopen("B-310"), "tpAddresses").Text);
+			Assert.Contains("9 New Rd", Tab(Reopen("B-310"), "tpAddresses").Text);
+		}
+
+		[Fact]
+		public void AssociatedAssetsLinkWithSiteAndUnlink()
+		{
+			CreateBuilding("B-410", "Shed");
+			Browser browser = OpenBuilding("B-400");
+			AddFloor(browser, "F1");
+			AddFloor(browser, "F2");
+			AddRoom(browser, "R1", "F1");
+			Tab(browser, "tpAssocAsset").Post(target: "gAssocAssets", argument: "a");
+			Assert.DoesNotContain("B-400", browser.Text);
+			string shed = Stored("asset_key", "B-410").ToString();
+			browser.Post(Checked(browser, "gAssets", shed), target: "gAssets", argument: "m");
+			browser.Post(new { ebFloor = "F2", ebRoom = "R1" }, "button1");
+			Assert.Contains("That room is not on the chosen floor.", Messages(browser));
+			browser.Post(new { ebFloor = "F1", ebRoom = "" }, "button3");
+			browser.Post(target: "gAssetPopup", argument: "s:" + browser.Keys("gAssetPopup", "s")[0]);
+			Assert.Equal("R1", browser.Value("ebRoom"));
+			browser.Post(button: "button1");
+			Assert.Matches("B-410 +Shed +F1 +R1", browser.Text);
+			Assert.Equal(Stored("asset_key", "B-400"), Stored("site_key", "B-410"));
+
+			browser.Post(target: "gAssocAssets", argument: "d:" + shed);
+			Assert.Equal(1L, Stored("site_key", "B-410"));
+			Assert.Equal(1L, Stored("room_key", "B-410"));
+		}
+
+		[Fact]
+		public void ComponentsAddDelete()
+		{
+			Browser browser = Tab(OpenBuilding("B-500"), "tpComponents");
+			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "ROOF" } }, target: "gdComponents", argument: "i");
+			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "HVAC" } }, target: "gdComponents", argument: "i");
+			browser.Post(button: "btnSave");
+			Assert.Equal(new[] { "ROOF", "HVAC" }, Tab(Reopen("B-500"), "tpComponents").Keys("gdComponents", "d"));
+			browser.Post(target: "gdComponents", argument: "d:HVAC");
+			Browser reopened = Tab(Reopen("B-500"), "tpComponents");
+			Assert.Equal(new[] { "ROOF" }, reopened.Keys("gdComponents", "d"));
+			Assert.Contains("Roof", reopened.Text);
+		}
 	}
 }

@@ -86,16 +86,8 @@ namespace Welririx.AssetManagement
 			Result result = Result.Success;
 			if (InfoViewerComponent.GetProperty("SafetyMessages") == null)
 				result = Result.NoDataFound;
+			UpdateGridStates();
 			return result;
-		}
-
-		protected void UpdateGridStates()
-		{
-			foreach (object value in VContext.ControlValues.Values)
-			{
-				if (value is GridState)
-					((GridState)value).Refresh(true);
-			}
 		}
 
 		protected ArrayList GetSelectedKeys(GridState state)

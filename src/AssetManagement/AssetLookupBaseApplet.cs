@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.UI.Web;
@@ -41,16 +40,10 @@ namespace Welririx.AssetManagement
 		public virtual Result PerformSearch()
 		{
 			Result result = Result.Success;
-			Component criteria = (Component)CompList.GetByID(m_Asset);
-			ComponentCollection results = new ComponentCollection(criteria.GetType());
-			foreach (PropertyInfo property in Component.MapOf(criteria.GetType()).Columns)
-			{
-				object value = criteria.StoredValue(property);
-				if (value is string && ((string)value).Trim() != "")
-					results.SetProperty(property.Name, ((string)value).Trim() + "%");
-			}
+			ComponentCollection results = ComponentCollection.Like((Component)CompList.GetByID(m_Asset));
 			result = results.Load();
 			CompList.Add(results, "SearchResults");
+			UpdateGridStates();
 			if (result.IsNoDataFound)
 				OpenMessageBox("No records found.");
 			return result;

@@ -99,6 +99,19 @@ namespace Welririx.Core.Business
 			return result;
 		}
 
+		// the rows of the criteria's type whose text columns start with the criteria's non-empty texts
+		public static ComponentCollection Like(Component criteria)
+		{
+			ComponentCollection results = new ComponentCollection(criteria.GetType());
+			foreach (PropertyInfo property in Component.MapOf(criteria.GetType()).Columns)
+			{
+				object value = criteria.StoredValue(property);
+				if (value is string && ((string)value).Trim() != "")
+					results.SetProperty(property.Name, ((string)value).Trim() + "%");
+			}
+			return results;
+		}
+
 		public Result LoadByKey()
 		{
 			return Load();

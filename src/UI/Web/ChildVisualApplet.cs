@@ -454,6 +454,16 @@ namespace Welririx.UI.Web
 			return Page == null ? null : Welririx.UI.Web.Controls.Page.Find(Page, id);
 		}
 
+		// every grid re-reads its bound collection
+		protected void UpdateGridStates()
+		{
+			foreach (object value in VContext.ControlValues.Values)
+			{
+				if (value is GridState)
+					((GridState)value).Refresh(true);
+			}
+		}
+
 		public Result FillTab(string paneId, string pageId, string url)
 		{
 			Result result = Result.Success;

@@ -31,6 +31,11 @@ namespace Welririx.UI.Web
 			return m_Items[id];
 		}
 
+		public ICollection Items
+		{
+			get { return m_Items.Values; }
+		}
+
 		public void Clear()
 		{
 			m_Items.Clear();

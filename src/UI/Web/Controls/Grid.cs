@@ -15,11 +15,12 @@ namespace Welririx.UI.Web.Controls
 		public string Caption { get; set; } = "";
 		public string DefaultValue { get; set; } = "";
 		public bool Hidden { get; set; }
+		public bool ReadOnly { get; set; }
 	}
 
 	/// <summary>
 	/// A grid's rows, selection and deletions, kept in the applet's control values under the grid's ID.
-	/// Rows come from the bound collection (Bind) or from AddData.
+	/// Rows come from the bound collection (Bind: read when the state is made and on Refresh) or from AddData.
 	/// </summary>
 	public class GridState
 	{
@@ -176,6 +177,7 @@ namespace Welririx.UI.Web.Controls
 						state.Columns.Add(new GridColumn { ID = column.ID, Bind = column.Bind, Caption = column.Caption, Hidden = column.Hidden });
 					foreach (DataTable table in m_Data)
 						state.AddData(table, false);
+					state.Refresh(true);
 					Applet.VContext.ControlValues[ID] = state;
 				}
 				return state;
@@ -190,7 +192,6 @@ namespace Welririx.UI.Web.Controls
 
 		internal void Show()
 		{
-			State.Refresh(true);
 			Page.ClientScript.GetPostBackEventReference(this, "");
 		}
 
@@ -218,7 +219,7 @@ namespace Welririx.UI.Web.Controls
 			{
 				writer.Write("<tr>" + (MultiSelect ? "<td></td>" : ""));
 				foreach (GridColumn column in Columns)
-					writer.Write(column.Hidden ? "" : "<td><input type=\"text\" name=\"" + UniqueID + "$new$" + column.ID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(column.DefaultValue) + "\" /></td>");
+					writer.Write(column.Hidden ? "" : "<td>" + (column.ReadOnly ? "" : "<input type=\"text\" name=\"" + UniqueID + "$new$" + column.ID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(column.DefaultValue) + "\" />") + "</td>");
 				writer.Write("<td>" + Link("Insert", "i") + "</td></tr>");
 			}
 			writer.Write("</table>" + (AddRule != "" ? Link("Add", "a") : "") + (MultiSelect && SelectRule != "" ? Link("Select", "m") : "") + "</div>");
@@ -287,6 +288,7 @@ namespace Welririx.UI.Web.Controls
 					}
 				}
 				collection.Add(item);
+				state.Refresh(true);
 			}
 		}
 	}
