@@ -261,5 +261,65 @@ namespace Welririx.Tests
 			Assert.Equal(new[] { "ROOF" }, reopened.Keys("gdComponents", "d"));
 			Assert.Contains("Roof", reopened.Text);
 		}
+	
+		private Browser StartWizard(string id)
+		{
+			return new Browser(m_Site).Start("Welririx.AssetManagement.Building.BuildingAssetApplet").Post(new { EBUnitID = id, EBAssetDescription = "Wizard" }, "btnNext");
+		}
+
+		private static string Grid(Browser browser, string grid)
+		{
+			return Regex.Replace(Regex.Match(browser.Html, "id=\"[^\"]*" + grid + "\">.*?</table>", RegexOptions.Singleline).Value, "<[^>]+>", " ");
+		}
+
+		[Fact]
+		public void CreateBuildingWithItsFloorsRoomsAddressesAssetsAndComponents()
+		{
+			CreateBuilding("B-610", "Kiosk");
+			Browser browser = StartWizard("B-600").Post(button: "btnPrevious");
+			Assert.Equal("B-600", browser.Value("EBUnitID"));
+			browser.Post(button: "btnNext");
+			foreach (string floor in new[] { "F1", "F2" })
+				browser.Post(target: "gdFloor", argument: "a").Post(new { ebFloorID = floor }, "button1");
+			browser.Post(target: "gdRoom", argument: "a").Post(new { ebRoomID = "R1" }, "btnFloorPopup").Post(target: "gAssetPopup", argument: "s:F1").Post(button: "button1");
+			browser.Post(target: "gdRoom", argument: "a").Post(new { ebRoomID = "R2", ebFloorID = "F2" }, "button1");
+			browser.Post(target: "gdRoom", argument: "u:R2");
+			Assert.Equal("F2", browser.Value("ebFloorID"));
+			browser.Post(new { ebDescription = "Second" }, "button1");
+			Assert.Matches("R2 +Second +F2", Grid(browser, "gdRoom"));
+			browser.Post(target: "gdFloor", argument: "d:F2");
+			Assert.DoesNotContain("F2", Grid(browser, "gdFloor"));
+			Assert.DoesNotContain("R2", Grid(browser, "gdRoom"));
+			browser.Post(target: "gAddressesGrid", argument: "a").Post(new { ebNewStreet = "5 Wizard Way" }, "btnAdd");
+			browser.Post(target: "gBldgAssocAssets", argument: "a");
+			browser.Post(Checked(browser, "gAssets", Stored("asset_key", "B-610").ToString()), target: "gAssets", argument: "m");
+			browser.Post(new { ebFloor = "F1", ebRoom = "R1" }, "button1");
+			Assert.Contains("B-610", Grid(browser, "gBldgAssocAssets"));
+			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "ROOF" } }, target: "gdComponents", argument: "i");
+
+			browser.Post(button: "btnFinish").Post(button: "btnOpen");
+			Assert.Single(Tab(browser, "tpFloor").Keys("gdFloor", "u"));
+			Assert.Contains(" F1 ", Grid(browser, "gdFloor"));
+			Assert.Matches("R1 +F1", Tab(browser, "tpRoom").Text);
+			Assert.DoesNotContain("R2", browser.Text);
+			Assert.Contains("5 Wizard Way", Tab(browser, "tpAddresses").Text);
+			Assert.Contains("ROOF", Tab(browser, "tpComponents").Text);
+			Assert.Matches("B-610 +Kiosk +F1 +R1", Tab(browser, "tpAssocAsset").Text);
+		}
+
+		[Fact]
+		public void WizardRefusesDuplicatesAndUnknownFloors()
+		{
+			Browser browser = StartWizard("B-620");
+			browser.Post(target: "gdFloor", argument: "a").Post(new { ebFloorID = "F1" }, "button1");
+			browser.Post(target: "gdFloor", argument: "a").Post(new { ebFloorID = "F1" }, "button1");
+			Assert.Equal("Duplicate Floor ID found", Messages(browser));
+			browser.Post(button: "button2").Post(target: "gdRoom", argument: "a").Post(new { ebRoomID = "R1", ebFloorID = "F9" }, "button1");
+			Assert.Equal("Invalid Floor ID", Messages(browser));
+			browser.Post(new { ebRoomID = "R1", ebFloorID = "F1" }, "button1").Post(target: "gdRoom", argument: "a").Post(new { ebRoomID = "r1", ebFloorID = "F1" }, "button1");
+			Assert.Equal("Duplicate Room ID found", Messages(browser));
+			browser.Post(button: "button2").Post(button: "btnFinish");
+			Assert.Contains("AssetManagementStatus.aspx", browser.Url);
+		}
 	}
 }

@@ -129,6 +129,7 @@ namespace Welririx.Core.Business
 		private bool m_Stale;
 		private ArrayList m_Collections = new ArrayList();
 
+		// references and collections load lazily, when first read with a key: nothing loads ahead of that
 		public bool AutoLoad { get; set; } = true;
 		public bool ProcessCollectionsRecursively { get; set; }
 
@@ -181,7 +182,7 @@ namespace Welririx.Core.Business
 			if (reference.m_Stale && !s_Filling)
 			{
 				reference.m_Stale = false;
-				if (reference.KeyValue > 1 && AutoLoad)
+				if (reference.KeyValue > 1)
 					reference.LoadByKey();
 			}
 			return reference;
@@ -201,7 +202,7 @@ namespace Welririx.Core.Business
 			{
 				collection.Stale = false;
 				collection.SetProperty(ownerProperty, KeyValue);
-				if (KeyValue > 1 && AutoLoad)
+				if (KeyValue > 1)
 					collection.Load();
 			}
 			return collection;

@@ -28,6 +28,7 @@ namespace Welririx.AssetManagement.Building
 					if (room.RoomID==RoomID.ToString())
 					{
 						dbRoom.CopyFrom(room);
+						dbRoom.Floor.FloorID = room.Floor.FloorID;
 						break;
 					}
 				}
