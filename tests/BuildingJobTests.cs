@@ -191,11 +191,6 @@ namespace Welririx.Tests
 			Assert.Matches("R2 +F2", browser.Text);
 		}
 	
-		private static Dictionary<string, string> Checked(Browser browser, string grid, string key)
-		{
-			return new Dictionary<string, string> { { Regex.Match(browser.Html, "name=\"([^\"]*" + grid + "\\$sel)\" value=\"" + key + "\"").Groups[1].Value, key } };
-		}
-
 		private Browser Reopen(string id)
 		{
 			Browser browser = new Browser(m_Site).Start("Welririx.AssetManagement.Building.LookupBuildingAsset").Post(new { EBBuildingID = id }, "btnSearch");
@@ -233,7 +228,7 @@ namespace Welririx.Tests
 			Tab(browser, "tpAssocAsset").Post(target: "gAssocAssets", argument: "a");
 			Assert.DoesNotContain("B-400", browser.Text);
 			string shed = Stored("asset_key", "B-410").ToString();
-			browser.Post(Checked(browser, "gAssets", shed), target: "gAssets", argument: "m");
+			browser.Post(browser.Checked("gAssets", shed), target: "gAssets", argument: "m");
 			browser.Post(new { ebFloor = "F2", ebRoom = "R1" }, "button1");
 			Assert.Contains("That room is not on the chosen floor.", Messages(browser));
 			browser.Post(new { ebFloor = "F1", ebRoom = "" }, "button3");
@@ -292,7 +287,7 @@ namespace Welririx.Tests
 			Assert.DoesNotContain("R2", Grid(browser, "gdRoom"));
 			browser.Post(target: "gAddressesGrid", argument: "a").Post(new { ebNewStreet = "5 Wizard Way" }, "btnAdd");
 			browser.Post(target: "gBldgAssocAssets", argument: "a");
-			browser.Post(Checked(browser, "gAssets", Stored("asset_key", "B-610").ToString()), target: "gAssets", argument: "m");
+			browser.Post(browser.Checked("gAssets", Stored("asset_key", "B-610").ToString()), target: "gAssets", argument: "m");
 			browser.Post(new { ebFloor = "F1", ebRoom = "R1" }, "button1");
 			Assert.Contains("B-610", Grid(browser, "gBldgAssocAssets"));
 			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "ROOF" } }, target: "gdComponents", argument: "i");
@@ -320,6 +315,62 @@ namespace Welririx.Tests
 			Assert.Equal("Duplicate Room ID found", Messages(browser));
 			browser.Post(button: "button2").Post(button: "btnFinish");
 			Assert.Contains("AssetManagementStatus.aspx", browser.Url);
+		}
+	
+		// B-700 with F1 (R1) and F2 (R2); B-710 and B-720 sited at F1/R1
+		private Browser BuildingWithTwoAssetsSited()
+		{
+			CreateBuilding("B-710", "Crane");
+			CreateBuilding("B-720", "Silo");
+			Browser browser = OpenBuilding("B-700");
+			AddFloor(browser, "F1");
+			AddFloor(browser, "F2");
+			AddRoom(browser, "R1", "F1");
+			AddRoom(browser, "R2", "F2");
+			Tab(browser, "tpAssocAsset").Post(target: "gAssocAssets", argument: "a");
+			browser.Post(browser.Checked("gAssets", Stored("asset_key", "B-710").ToString(), Stored("asset_key", "B-720").ToString()), target: "gAssets", argument: "m");
+			return browser.Post(new { ebFloor = "F1", ebRoom = "R1" }, "button1");
+		}
+
+		[Fact]
+		public void MoveAssetsBetweenFloorsAndRooms()
+		{
+			Browser browser = BuildingWithTwoAssetsSited();
+			Assert.Matches("B-720 +Silo +F1 +R1", Grid(browser, "gAssocAssets"));
+			browser.Post(button: "btnMove").Post(new { ebFromRoom = "R1", ebToRoom = "R9" }, "btnToRoom");
+			browser.Post(target: "gAssetPopup", argument: "s:" + browser.Keys("gAssetPopup", "s")[1]);
+			Assert.Equal("R2", browser.Value("ebToRoom"));
+			Assert.Equal("F2", browser.Value("ebToFloor"));
+			browser.Post(button: "button1");
+			Assert.Equal(2, Regex.Matches(Grid(browser, "gAssets"), "F1 +R1").Count);
+			browser.Post(button: "button1");
+			Assert.Equal("Select Asset(s) to Move", Messages(browser));
+			browser.Post(button: "button3");
+			Assert.Equal("R1", browser.Value("ebFromRoom"));
+			browser.Post(button: "button1");
+			browser.Post(browser.Checked("gAssets", Stored("asset_key", "B-710").ToString(), Stored("asset_key", "B-720").ToString()), "button1");
+			Assert.Contains("The assets were moved.", Messages(browser));
+			Assert.Contains("BuildingAssetInfoViewer.aspx", browser.Url);
+			Assert.Matches("B-710 +Crane +F2 +R2", Grid(browser, "gAssocAssets"));
+			Assert.Matches("B-720 +Silo +F2 +R2", Grid(Tab(Reopen("B-700"), "tpAssocAsset"), "gAssocAssets"));
+		}
+
+		[Fact]
+		public void MoveAssetsRefusesWhatIsNotInTheBuilding()
+		{
+			Browser browser = OpenBuilding("B-730");
+			AddFloor(browser, "F1");
+			AddFloor(browser, "F2");
+			AddRoom(browser, "R1", "F1");
+			browser.Post(button: "btnMove").Post(new { ebToFloor = "F2" }, "button1");
+			Assert.Equal("Enter the floor or room to move from.", Messages(browser));
+			browser.Post(new { ebFromFloor = "F9", ebToFloor = "" }, "button1");
+			Assert.Equal("Enter the floor or room to move to.", Messages(browser));
+			browser.Post(new { ebFromFloor = "F9", ebToFloor = "F2", ebToRoom = "R9" }, "button1");
+			Assert.Equal("That floor is not in this building.|That room is not in this building.", Messages(browser));
+			browser.Post(new { ebFromFloor = "F2", ebFromRoom = "R1", ebToRoom = "" }, "button1");
+			Assert.Equal("That room is not on the given floor.", Messages(browser));
+			Assert.Contains("MoveBuildingAssets.aspx", browser.Url);
 		}
 	}
 }

@@ -115,11 +115,12 @@ namespace Welririx.Tests
 			return fields;
 		}
 
-		// fills fields (by id) and clicks a button, or raises a control's event (grid and tab links)
+		// fills fields (by id; or posts check boxes, see Checked) and clicks a button, or raises a control's event (grid and tab links)
 		public Browser Post(object values = null, string button = null, string target = null, string argument = "")
 		{
 			Dictionary<string, string> fields = Fields();
-			IDictionary<string, string> given = values as IDictionary<string, string> ?? (values ?? new object()).GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(values).ToString());
+			List<KeyValuePair<string, string>> checks = values as List<KeyValuePair<string, string>>;
+			IDictionary<string, string> given = values as IDictionary<string, string> ?? (checks != null ? new Dictionary<string, string>() : (values ?? new object()).GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(values).ToString()));
 			foreach (KeyValuePair<string, string> value in given)
 				fields[Name(fields.Keys, value.Key)] = value.Value;
 			if (button != null)
@@ -129,7 +130,14 @@ namespace Welririx.Tests
 				fields["__EVENTTARGET"] = Name(Regex.Matches(Html, "__doPostBack\\(&#39;([^&]*)&#39;").Cast<Match>().Select(m => m.Groups[1].Value), target);
 				fields["__EVENTARGUMENT"] = argument;
 			}
-			return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(fields) });
+			return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = new FormUrlEncodedContent(fields.Concat(checks ?? new List<KeyValuePair<string, string>>())) });
+		}
+
+		// the check boxes of these rows of a grid, to post
+		public List<KeyValuePair<string, string>> Checked(string grid, params string[] keys)
+		{
+			string name = Regex.Match(Html, "name=\"([^\"]*" + grid + "\\$sel)\"").Groups[1].Value;
+			return keys.Select(key => new KeyValuePair<string, string>(name, key)).ToList();
 		}
 
 		// uploads a file through an attachments control

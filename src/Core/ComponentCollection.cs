@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using Welririx.Core.Data;
 
@@ -34,6 +35,12 @@ namespace Welririx.Core.Business
 		public int Count
 		{
 			get { return m_Items.Count; }
+		}
+
+		// nothing added or removed since it was loaded or saved
+		internal bool IsClean
+		{
+			get { return m_Removed.Count == 0 && !m_Items.Cast<Component>().Any(item => item.KeyValue <= 1); }
 		}
 
 		public IEnumerator GetEnumerator()

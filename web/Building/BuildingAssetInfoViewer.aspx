@@ -4,6 +4,7 @@
 <body><form runat="server">
 	<w:NavigationBar ID="NavigationBar1" runat="server">
 		<w:Button ID="btnSave" Text="Save" Rule="DefaultUpdateRule" runat="server" />
+		<w:Button ID="btnMove" Text="Move Assets" Rule="OnMoveAssets" runat="server" />
 	</w:NavigationBar>
 	<w:GroupBox ID="GroupBox1" Caption="Building" runat="server">
 		<w:EditBox ID="EBUnitID" Caption="Building ID" Bind="Building.ID" Required="true" runat="server" />

@@ -122,7 +122,7 @@ namespace Welririx.AssetManagement.Building
 			if(from_floor == "" && from_room == "")
 			{
 				string res = "FromRequired";
-				LoadLocalString(res,res);
+				LoadLocalString(ref res,res);
 				SetValidationMessage("ebFromFloor",res);
 				source = false;
 			}
@@ -159,7 +159,7 @@ namespace Welririx.AssetManagement.Building
 						{
 							source = false;
 							string fl = "FloorInvalid";
-							LoadLocalString(fl,fl);
+							LoadLocalString(ref fl,fl);
 							SetValidationMessage("ebFromFloor",fl);
 						}
 					}
@@ -174,7 +174,7 @@ namespace Welririx.AssetManagement.Building
 								{
 									source = false;
 									string rf = "RoomNotOnFloor";
-									LoadLocalString(rf,rf);
+									LoadLocalString(ref rf,rf);
 									SetValidationMessage("ebFromRoom",rf);
 								}
 								break;
@@ -184,7 +184,7 @@ namespace Welririx.AssetManagement.Building
 						{
 							source = false;
 							string rm = "RoomInvalid";
-							LoadLocalString(rm,rm);
+							LoadLocalString(ref rm,rm);
 							SetValidationMessage("ebFromRoom",rm);
 						}
 					}
@@ -202,7 +202,7 @@ namespace Welririx.AssetManagement.Building
 						{
 							source = false;
 							string fl = "FloorInvalid";
-							LoadLocalString(fl,fl);
+							LoadLocalString(ref fl,fl);
 							SetValidationMessage("ebToFloor",fl);
 						}
 					}
@@ -217,7 +217,7 @@ namespace Welririx.AssetManagement.Building
 								{
 									source = false;
 									string rf = "RoomNotOnFloor";
-									LoadLocalString(rf,rf);
+									LoadLocalString(ref rf,rf);
 									SetValidationMessage("ebToRoom",rf);
 								}
 								break;
@@ -227,7 +227,7 @@ namespace Welririx.AssetManagement.Building
 						{
 							source = false;
 							string rm = "RoomInvalid";
-							LoadLocalString(rm,rm);
+							LoadLocalString(ref rm,rm);
 							SetValidationMessage("ebToRoom",rm);
 						}
 					}

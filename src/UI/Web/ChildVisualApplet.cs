@@ -379,6 +379,7 @@ namespace Welririx.UI.Web
 			else
 			{
 				m_Parent.Page = Page;
+				m_Parent.Messages.AddRange(Messages);
 				m_Parent.Navigate(m_Parent.m_Context.InstanceId);
 				if (ParentDelegate != null)
 					result = m_Parent.RunRule(ParentDelegate.Method.Name, m_Context.SourceID, keys);

@@ -100,11 +100,13 @@ namespace Welririx.UI.Web.Controls
 			return null;
 		}
 
-		// re-reads the bound collection
+		// re-reads the bound collection; reload: a collection without unsaved changes is read again from the database
 		public Result Refresh(bool reload)
 		{
 			if (Collection != null)
 			{
+				if (reload && Collection.IsClean)
+					Collection.Stale = true;
 				Rows.Clear();
 				foreach (object item in Collection)
 					Rows.Add(NewRow(column => column.Bind == "" ? null : Component.ReadPath(item, column.Bind)));
@@ -190,6 +192,24 @@ namespace Welririx.UI.Web.Controls
 			m_Data.Add(table);
 		}
 
+		// a view shown anew shows its collection anew; a post keeps the rows checked in a grid with check boxes
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (!Page.IsPostBack)
+				State.Refresh(true);
+			else if (MultiSelect)
+			{
+				GridState state = State;
+				state.SelectedRows.Clear();
+				foreach (string selected in Page.Request.Form.GetValues(UniqueID + "$sel") ?? new string[0])
+				{
+					if (state.Find(selected) != null)
+						state.SelectedRows.Add(state.Find(selected));
+				}
+			}
+		}
+
 		internal void Show()
 		{
 			Page.ClientScript.GetPostBackEventReference(this, "");
@@ -247,13 +267,9 @@ namespace Welririx.UI.Web.Controls
 					rule = DeleteRule;
 					break;
 				case "s":
+					state.SelectedRows = row == null ? new ArrayList() : new ArrayList { row };
+					goto case "m";
 				case "m":
-					state.SelectedRows.Clear();
-					foreach (string selected in argument == "m" ? Page.Request.Form.GetValues(UniqueID + "$sel") ?? new string[0] : new string[] { key })
-					{
-						if (state.Find(selected) != null)
-							state.SelectedRows.Add(state.Find(selected));
-					}
 					state.SelectedKey = state.SelectedRows.Count > 0 ? ((GridState.GridRow)state.SelectedRows[0]).Key : null;
 					rule = SelectRule;
 					break;

@@ -53,7 +53,11 @@ namespace Welririx.UI.Web.Controls
 			if (page != null)
 			{
 				if (url != null)
+				{
 					page.Fill((string)(State[pageId] = url));
+					foreach (Grid grid in Welririx.UI.Web.Controls.Page.FindAll(page, typeof(Grid)))
+						grid.State.Refresh(true);
+				}
 				State[""] = pageId;
 			}
 			return Result.Success;
