@@ -1,16 +1,15 @@
 using System;
 using Welririx.Core;
-using Welririx.Core.Business;
-using Welririx.UI.Web;
+using Welririx.Search;
 using Welririx.UI.Web.Controls;
 
 namespace Welririx.AssetManagement
 {
 	/// <summary>
-	/// Looks up assets by the criteria bound to the asset component: text by prefix, case-insensitive.
-	/// The results (CompList "SearchResults") fill the result grid; selecting a row opens the asset's InfoViewer.
+	/// Looks up assets by the criteria bound to the asset component (text by prefix, case-insensitive);
+	/// selecting a result opens the asset's InfoViewer.
 	/// </summary>
-	public class AssetLookupBaseApplet : ChildVisualApplet
+	public class AssetLookupBaseApplet : SearchApplet
 	{
 		private string m_Asset;
 
@@ -24,29 +23,25 @@ namespace Welririx.AssetManagement
 			get { return AssetMoniker + "AssetInfoViewerApplet"; }
 		}
 
+		protected override string m_MONIKER
+		{
+			get { return AssetMoniker; }
+		}
+
+		protected override string m_BIND
+		{
+			get { return m_Asset; }
+		}
+
 		protected Result SetDefaultValues(string asset)
 		{
-			Result result = base.SetDefaultValues();
 			m_Asset = asset;
-			CompList.Add(AssetMoniker, asset);
-			return result;
+			return base.SetDefaultValues();
 		}
 
 		public Result InitView(string url)
 		{
 			return OpenWindow(url, Width, Height);
-		}
-
-		public virtual Result PerformSearch()
-		{
-			Result result = Result.Success;
-			ComponentCollection results = ComponentCollection.Like((Component)CompList.GetByID(m_Asset));
-			result = results.Load();
-			CompList.Add(results, "SearchResults");
-			UpdateGridStates();
-			if (result.IsNoDataFound)
-				OpenMessageBox("No records found.");
-			return result;
 		}
 
 		public Result OnOpenAsset()

@@ -10,7 +10,7 @@ namespace Welririx.Core.Business
 	/// <summary>
 	/// Components of one type, loaded by the filters set on it (property name = value; a key of 1 is no filter;
 	/// text ending in % matches by prefix).
-	/// Save adds new items with their owner's key, updates the rest and deletes the removed ones.
+	/// Save adds new items with the filter values (their owner's key), updates the rest and deletes the removed ones.
 	/// </summary>
 	public class ComponentCollection : Transactional, IComponent, IEnumerable
 	{
@@ -129,10 +129,12 @@ namespace Welririx.Core.Business
 			return Save(1);
 		}
 
-		// a new item takes the owner's key (none: 1 leaves it as it is)
+		// a new item takes the collection's filter values, the owner's key among them
 		internal Result Save(int ownerKey)
 		{
 			Result result = Result.Success;
+			if (OwnerProperty != null)
+				m_Filters[OwnerProperty] = ownerKey;
 			foreach (Component item in m_Removed)
 			{
 				if (item.KeyValue > 1)
@@ -141,8 +143,11 @@ namespace Welririx.Core.Business
 			m_Removed.Clear();
 			foreach (Component item in m_Items)
 			{
-				if (ownerKey > 1)
-					item.SetProperty(OwnerProperty, ownerKey);
+				foreach (DictionaryEntry filter in item.KeyValue > 1 ? new Hashtable() : m_Filters)
+				{
+					if (!(filter.Value is string))
+						item.SetProperty((string)filter.Key, filter.Value);
+				}
 				result += item.KeyValue > 1 ? item.Update() : item.Add();
 			}
 			return result;

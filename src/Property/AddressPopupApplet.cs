@@ -1,6 +1,5 @@
 using System;
 using Welririx.Core;
-using Welririx.Core.Business;
 using Welririx.Search;
 
 namespace Welririx.Property
@@ -11,10 +10,19 @@ namespace Welririx.Property
 	/// </summary>
 	public class AddressPopupApplet : SearchApplet
 	{
+		protected override string m_MONIKER
+		{
+			get { return "Welririx.Property.Address"; }
+		}
+
+		protected override string m_BIND
+		{
+			get { return "Address"; }
+		}
+
 		protected override Result SetDefaultValues()
 		{
 			Result result = base.SetDefaultValues();
-			CompList.Add("Welririx.Property.Address", "Address");
 			CompList.Add("Welririx.Property.Address", "NewAddress");
 			return result;
 		}
@@ -23,15 +31,6 @@ namespace Welririx.Property
 		{
 			Result result = PerformSearch();
 			result += OpenModalWindow(PagePath + "/Property/AddressPopup.ascx", Width, Height, "Addresses");
-			return result;
-		}
-
-		public Result PerformSearch()
-		{
-			ComponentCollection results = ComponentCollection.Like((Component)CompList.GetByID("Address"));
-			Result result = results.Load();
-			CompList.Add(results, "SearchResults");
-			UpdateGridStates();
 			return result;
 		}
 
