@@ -7,6 +7,7 @@
 	<ul>
 		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.BuildingAssetApplet">Create Building</a></li>
 		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.LookupBuildingAsset">Look up Buildings</a></li>
+		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.BLDGInspectionTypeApplet">Building Inspection Types</a></li>
 	</ul>
 </body>
 </html>

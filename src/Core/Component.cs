@@ -127,6 +127,7 @@ namespace Welririx.Core.Business
 		private static Hashtable s_Maps = Hashtable.Synchronized(new Hashtable());
 		[ThreadStatic] private static bool s_Filling;
 		private bool m_Stale;
+		internal bool Dirty;
 		private ArrayList m_Collections = new ArrayList();
 
 		// references and collections load lazily, when first read with a key: nothing loads ahead of that
@@ -244,6 +245,7 @@ namespace Welririx.Core.Business
 			}
 			foreach (ComponentCollection collection in m_Collections)
 				collection.Stale = true;
+			Dirty = false;
 		}
 
 		private Result LoadWhere(string[] columns)
@@ -290,6 +292,7 @@ namespace Welririx.Core.Business
 			string parameters = "";
 			for (int i = 0; i < values.Count; i++)
 				parameters += (i > 0 ? ", " : "") + "@p" + i;
+			Dirty = false;
 			KeyValue = (int)Database.Execute("INSERT INTO " + MyMap.Table + " (" + string.Join(", ", (string[])names.ToArray(typeof(string))) + ") VALUES (" + parameters + ")", values.ToArray());
 			if (ProcessCollectionsRecursively)
 				result += SaveCollections();
@@ -307,6 +310,7 @@ namespace Welririx.Core.Business
 				values.Add(StoredValue(property));
 			}
 			values.Add(KeyValue);
+			Dirty = false;
 			Database.Execute("UPDATE " + MyMap.Table + " SET " + sets + " WHERE " + MyMap.Attribute.Key + " = @p" + (values.Count - 1), values.ToArray());
 			if (ProcessCollectionsRecursively)
 				result += SaveCollections();
@@ -384,15 +388,20 @@ namespace Welririx.Core.Business
 			return value;
 		}
 
-		// a reference or code given a plain value takes it as its key or code
+		// a reference or code given a plain value takes it as its key or code; the component is then changed
 		public static void WritePath(object root, string path, object value)
 		{
+			if (root is Component)
+				((Component)root).Dirty = true;
 			int dot = path.LastIndexOf('.');
 			object owner = dot < 0 ? root : ReadPath(root, path.Substring(0, dot));
 			PropertyInfo property = FindProperty(owner.GetType(), path.Substring(dot + 1));
 			object current = property.GetValue(owner, null);
 			if (current is Component && !(value is Component))
+			{
 				((Component)current).KeyValue = Converter.CastToInt(value);
+				((Component)current).m_Stale = true;
+			}
 			else if (current is CodeValue && !(value is CodeValue))
 				((CodeValue)current).Code = Converter.CastToString(value);
 			else

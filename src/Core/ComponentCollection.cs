@@ -37,10 +37,10 @@ namespace Welririx.Core.Business
 			get { return m_Items.Count; }
 		}
 
-		// nothing added or removed since it was loaded or saved
+		// nothing added, changed or removed since it was loaded or saved
 		internal bool IsClean
 		{
-			get { return m_Removed.Count == 0 && !m_Items.Cast<Component>().Any(item => item.KeyValue <= 1); }
+			get { return m_Removed.Count == 0 && !m_Items.Cast<Component>().Any(item => item.KeyValue <= 1 || item.Dirty); }
 		}
 
 		public IEnumerator GetEnumerator()

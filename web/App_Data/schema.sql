@@ -26,10 +26,20 @@ CREATE TABLE asset_safety_message (message_key INTEGER PRIMARY KEY AUTOINCREMENT
 
 CREATE TABLE attachment (attachment_key INTEGER PRIMARY KEY AUTOINCREMENT, owner_table TEXT, owner_key INTEGER, file_name TEXT, content BLOB);
 
-CREATE TABLE bldg_component_type (code TEXT PRIMARY KEY, description TEXT);
-INSERT INTO bldg_component_type VALUES ('ROOF', 'Roof'), ('HVAC', 'Heating, ventilation and air conditioning'),
-	('ELEC', 'Electrical'), ('PLUMB', 'Plumbing'), ('STRUCT', 'Structure');
+CREATE TABLE bldg_component_type (type_key INTEGER PRIMARY KEY AUTOINCREMENT, code TEXT UNIQUE, description TEXT);
 
 CREATE TABLE bldg_link_component (link_key INTEGER PRIMARY KEY AUTOINCREMENT, asset_key INTEGER, component_type TEXT);
 
+CREATE TABLE bldg_insp_type (insp_type_key INTEGER PRIMARY KEY AUTOINCREMENT, asset_type INTEGER, code TEXT, description TEXT, instructions TEXT);
+CREATE TABLE bldg_insp_type_index (index_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_type_key INTEGER, code TEXT, description TEXT);
+CREATE TABLE bldg_insp_type_obs (obs_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_type_key INTEGER, obs_code TEXT, description TEXT, detail_key INTEGER DEFAULT 1);
+CREATE TABLE bldg_insp_type_sev (sev_key INTEGER PRIMARY KEY AUTOINCREMENT, obs_key INTEGER, sev_code TEXT, description TEXT);
+CREATE TABLE bldg_insp_type_comp (type_comp_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_type_key INTEGER, component_type TEXT);
+CREATE TABLE bldg_insp_detail (detail_key INTEGER PRIMARY KEY AUTOINCREMENT, detail_code TEXT, description TEXT);
+CREATE TABLE bldg_insp_type_detail (type_detail_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_type_key INTEGER, detail_key INTEGER);
+
 INSERT INTO sqlite_sequence (name, seq) SELECT name, 1 FROM sqlite_master WHERE type = 'table' AND sql LIKE '%AUTOINCREMENT%';
+
+-- the building component types (reference data no job creates)
+INSERT INTO bldg_component_type (code, description) VALUES ('ROOF', 'Roof'), ('HVAC', 'Heating, ventilation and air conditioning'),
+	('ELEC', 'Electrical'), ('PLUMB', 'Plumbing'), ('STRUCT', 'Structure');

@@ -16,6 +16,8 @@ namespace Welririx.UI.Web.Controls
 		public string DefaultValue { get; set; } = "";
 		public bool Hidden { get; set; }
 		public bool ReadOnly { get; set; }
+		public bool Required { get; set; }
+		public bool Editable { get; set; }
 	}
 
 	/// <summary>
@@ -140,7 +142,8 @@ namespace Welririx.UI.Web.Controls
 
 	/// <summary>
 	/// A grid over a GridState. Optional rules: add, update (per row, the key is the argument), delete (per row),
-	/// select (one row, or several with check boxes), and an insert row that adds a new item to the bound collection.
+	/// select (one row, or several with check boxes), an insert row that adds a new item to the bound collection,
+	/// and editable columns whose cells are written into the bound items on each post.
 	/// </summary>
 	[ParseChildren(false), PersistChildren(true)]
 	public class Grid : WebControl, IPostBackEventHandler
@@ -150,6 +153,7 @@ namespace Welririx.UI.Web.Controls
 		public string KeyColumn { get; set; } = "";
 		public string AddRule { get; set; } = "";
 		public string UpdateRule { get; set; } = "";
+		public string UpdateText { get; set; } = "Edit";
 		public string DeleteRule { get; set; } = "";
 		public string SelectRule { get; set; } = "";
 		public string InsertRule { get; set; } = "";
@@ -196,11 +200,13 @@ namespace Welririx.UI.Web.Controls
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
+			GridState state = State;
 			if (!Page.IsPostBack)
-				State.Refresh(true);
-			else if (MultiSelect)
+				state.Refresh(true);
+			else
+				TakeEdits(state);
+			if (Page.IsPostBack && MultiSelect)
 			{
-				GridState state = State;
 				state.SelectedRows.Clear();
 				foreach (string selected in Page.Request.Form.GetValues(UniqueID + "$sel") ?? new string[0])
 				{
@@ -232,8 +238,11 @@ namespace Welririx.UI.Web.Controls
 				string key = HttpUtility.HtmlAttributeEncode(Converter.CastToString(row.Key));
 				writer.Write("<tr>" + (MultiSelect ? "<td><input type=\"checkbox\" name=\"" + UniqueID + "$sel\" value=\"" + key + "\" /></td>" : ""));
 				foreach (GridState.GridCell cell in row.Cells)
-					writer.Write(cell.Column.Hidden ? "" : "<td>" + HttpUtility.HtmlEncode(Converter.CastToString(cell.Value)) + "</td>");
-				writer.Write("<td>" + (UpdateRule != "" ? Link("Edit", "u:" + key) : "") + (SelectRule != "" && !MultiSelect ? Link("Select", "s:" + key) : "") + (DeleteRule != "" ? Link("Delete", "d:" + key) : "") + "</td></tr>");
+				{
+					string text = HttpUtility.HtmlEncode(Converter.CastToString(cell.Value));
+					writer.Write(cell.Column.Hidden ? "" : "<td>" + (cell.Column.Editable ? "<input type=\"text\" name=\"" + UniqueID + "$cell$" + state.Rows.IndexOf(row) + "$" + cell.Column.ID + "\" value=\"" + text + "\" />" : text) + "</td>");
+				}
+				writer.Write("<td>" + (UpdateRule != "" ? Link(UpdateText, "u:" + key) : "") + (SelectRule != "" && !MultiSelect ? Link("Select", "s:" + key) : "") + (DeleteRule != "" ? Link("Delete", "d:" + key) : "") + "</td></tr>");
 			}
 			if (Insert)
 			{
@@ -282,7 +291,38 @@ namespace Welririx.UI.Web.Controls
 				((Page)Page).RaiseRule(rule, ID, args);
 		}
 
-		// a new item of the bound collection from the insert row's cells; a cell that does not convert is refused
+		// the posted cells of editable columns into the bound items
+		private void TakeEdits(GridState state)
+		{
+			int index = 0;
+			foreach (object item in (IEnumerable)state.Collection ?? new object[0])
+			{
+				foreach (GridColumn column in Columns)
+				{
+					string text = Page.Request.Form[UniqueID + "$cell$" + index + "$" + column.ID];
+					if (text != null)
+						Write(item, column, text);
+				}
+				index++;
+			}
+		}
+
+		// a cell's text into an item; a text that does not convert is refused
+		private bool Write(object item, GridColumn column, string text)
+		{
+			try
+			{
+				Component.WritePath(item, column.Bind, text);
+			}
+			catch (Exception exception) when (exception is FormatException || exception is OverflowException)
+			{
+				Applet.OpenMessageBox("Not a valid " + column.Caption + ": " + text);
+				return false;
+			}
+			return true;
+		}
+
+		// a new item of the bound collection from the insert row's cells; an empty required cell is refused
 		private void InsertItem(GridState state)
 		{
 			ComponentCollection collection = state.Collection;
@@ -292,16 +332,13 @@ namespace Welririx.UI.Web.Controls
 				foreach (GridColumn column in Columns)
 				{
 					string text = Page.Request.Form[UniqueID + "$new$" + column.ID];
-					try
+					if (column.Required && (text ?? "").Trim() == "")
 					{
-						if (text != null && column.Bind != "")
-							item.SetProperty(column.Bind, text);
-					}
-					catch (Exception exception) when (exception is FormatException || exception is OverflowException)
-					{
-						Applet.OpenMessageBox("Not a valid " + column.Caption + ": " + text);
+						Applet.OpenMessageBox(column.Caption + " is required.");
 						return;
 					}
+					if (text != null && column.Bind != "" && !Write(item, column, text))
+						return;
 				}
 				collection.Add(item);
 				state.Refresh(true);
