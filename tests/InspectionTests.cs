@@ -120,5 +120,139 @@ namespace Welririx.Tests
 			Assert.Equal(new[] { "HVAC" }, Results("BLDGCompTypeSearchApplet", "Code", building.AssetKey, roof.InspectionType));
 			Assert.Equal(new[] { "ROOF" }, Results("BLDGCompTypeSearchApplet", "Code", building.AssetKey, 1));
 		}
+	
+		// in the site's database: a type (index CI; observations LEAK with HIGH, LOW, and CRACK; component type ROOF)
+		// and a building with the component ROOF
+		private BLDGServiceInspectionType TypeAndBuilding(string code, string building)
+		{
+			Database.FilePath = m_Site.DatabasePath;
+			BLDGServiceInspectionType type = NewType(code, "LEAK", "CRACK");
+			BLDGServiceInspectionTypeObservation leak = type.Observations.Cast<BLDGServiceInspectionTypeObservation>().First();
+			leak.Severities.Add(new BLDGServiceInspectionTypeObSeverity { SeverityCode = "HIGH" });
+			leak.Severities.Add(new BLDGServiceInspectionTypeObSeverity { SeverityCode = "LOW" });
+			leak.Update();
+			type.Instructions = "Check flashing";
+			type.Indexes.Add(new BLDGServiceInspectionTypeIndex { Code = "CI" });
+			type.Components.Add(new BLDGServiceInspectionTypeComp { ComponentType = { Code = "ROOF" } });
+			type.Update();
+			Building asset = new Building { ID = building, ProcessCollectionsRecursively = true };
+			asset.BLDGLinkComponents.Add(new BLDGLinkComponent { ComponentType = { Code = "ROOF" } });
+			asset.SafetyMessages.Add(new Welririx.AssetManagement.SafetyMessage { SortOrder = 1, Message = "Asbestos" });
+			asset.Add();
+			return type;
+		}
+
+		private Browser OpenBuilding(string id)
+		{
+			Browser browser = new Browser(m_Site).Start("Welririx.AssetManagement.Building.LookupBuildingAsset").Post(new { EBBuildingID = id }, "btnSearch");
+			return browser.Post(target: "gdSearch", argument: "s:" + browser.Keys("gdSearch", "s").Single());
+		}
+
+		private Browser Lookup(object criteria)
+		{
+			return new Browser(m_Site).Start("Welririx.AssetManagement.Building.BLDGLookupServiceInspApplet").Post(criteria, "btnSearch");
+		}
+
+		private static string Messages(Browser browser)
+		{
+			return string.Join("|", Regex.Matches(browser.Html, "class=\"(message|validation)\">([^<]*)").Cast<Match>().Select(m => m.Groups[2].Value));
+		}
+
+		[Fact]
+		public void CreateServiceAndComponentInspections()
+		{
+			TypeAndBuilding("RF11", "B-811");
+			Browser browser = OpenBuilding("B-811").Post(button: "btnServiceInspection");
+			browser.Post(new { inspTypeEditBox = "NOPE" }, "saveButton");
+			Assert.Equal("Unknown inspection type.", Messages(browser));
+			browser.Post(new { inspTypeEditBox = "RF11", description = "Spring check", scheduledDateEditBox = "2026-03-01" }, "infoButton");
+			Assert.Contains("Check flashing", browser.Text);
+			browser.Post(button: "btnClose");
+			Insert(browser, "gSampleUnits", "gridUnitNumber", "S1", "gridLength", "2");
+			Insert(browser, "gSampleUnits", "gridUnitNumber", "S2");
+			browser.Post(button: "btnObsSearch").Post(target: "gResults", argument: "s:LEAK");
+			browser.Post(button: "btnSevSearch").Post(target: "gResults", argument: "s:HIGH");
+			browser.Post(button: "btnCompSearch").Post(target: "gResults", argument: "s:ROOF");
+			browser.Post(button: "button2").Post(button: "saveButton");
+			Assert.Contains("View.aspx", browser.Url);
+			Assert.Matches("CI +", Grid(browser, "gIndexes"));
+			Assert.Matches("LEAK +HIGH +ROOF", Grid(browser, "gObservations"));
+			Assert.Matches("S1 +2 .*S2", Grid(browser, "gSampleUnits"));
+
+			browser = OpenBuilding("B-811").Post(button: "btnComponentInspection").Post(new { inspTypeEditBox = "RF11", ebInspComponent = "HVAC" }, "saveButton");
+			Assert.Equal("Not a component of this building.", Messages(browser));
+			browser.Post(button: "btnInspComponent").Post(target: "gResults", argument: "s:ROOF").Post(button: "saveButton");
+			Assert.Matches("Component</span>ROOF", browser.Html);
+		}
+
+		private string Inspection(string code, string building, string scheduled)
+		{
+			BLDGServiceInspectionType type = TypeAndBuilding(code, building);
+			BLDGServiceInspection inspection = new BLDGServiceInspection { ScheduleDate = DateTime.Parse(scheduled), ProcessCollectionsRecursively = true };
+			inspection.InspectionType.InspectionType = type.InspectionType;
+			inspection.Asset.AssetKey = (int)(long)Database.Query("SELECT asset_key FROM asset WHERE unit_id = @p0", building).Rows[0][0];
+			inspection.IndexHistories.Add(new BLDGIndexHistory { Index = { IndexKey = type.Indexes.Cast<BLDGServiceInspectionTypeIndex>().Single().IndexKey } });
+			inspection.Add();
+			return inspection.InspectionNumber.ToString();
+		}
+
+		[Fact]
+		public void LookUpOpenAndDeleteInspections()
+		{
+			string number = Inspection("RF12", "B-812", "2026-03-01");
+			Assert.Equal(new[] { number }, Lookup(new { inspTypeEditBox = "rf12" }).Keys("gLookupInsp", "s"));
+			Assert.Equal(new[] { number }, Lookup(new { ebAssetID = "B-812", srSchedDateFrom = "2026-02-01", srSchedDateTo = "2026-03-31" }).Keys("gLookupInsp", "s"));
+			Browser browser = Lookup(new { ebAssetID = "B-812", srSchedDateFrom = "2026-04-01" });
+			Assert.Empty(browser.Keys("gLookupInsp", "s"));
+			Assert.Equal("Not a valid date", Messages(browser.Post(new { srSchedDateFrom = "someday" }, "btnSearch")));
+
+			browser = Lookup(new { ebInspNum = number });
+			browser.Post(target: "gLookupInsp", argument: "s:" + number);
+			Assert.Contains("Inspection Type</span>RF12", browser.Html);
+			Assert.Contains("Building</span>B-812", browser.Html);
+			browser = Lookup(new { ebInspNum = number }).Post(target: "gLookupInsp", argument: "d:" + number);
+			Assert.Empty(browser.Keys("gLookupInsp", "s"));
+			Assert.Empty(Lookup(new { inspTypeEditBox = "RF12" }).Keys("gLookupInsp", "s"));
+		}
+
+		[Fact]
+		public void UpdateInspectionAndItsTabs()
+		{
+			string number = Inspection("RF13", "B-813", "2026-05-01");
+			Browser browser = Lookup(new { ebInspNum = number }).Post(target: "gLookupInsp", argument: "s:" + number);
+			browser.Post(new Dictionary<string, string> { { "gIndexes$cell$0$gcIndexValue", "72" } }, target: "tpInspViewer", argument: "tpUsage");
+			Insert(browser, "gUsage", "gcResource", "Ladder", "gcQuantity", "2");
+			browser.Post(button: "btnAddObservation").Post(new { ebObservation = "CRACK" }, "btnSave");
+			browser.Post(button: "btnSave");
+			Assert.Contains("Asbestos", Grid(browser.Post(target: "tpInspViewer", argument: "tpSafety"), "gSafetyMessages"));
+			foreach (string tab in new[] { "tpAttach", "tpComments", "tpSchedules" })
+				Assert.DoesNotContain("Error:", browser.Post(target: "tpInspViewer", argument: tab).Text);
+			Assert.Equal("2026-05-01", browser.Value("scheduledDateEditBox"));
+			Assert.Contains("Check flashing", browser.Post(button: "infoButton").Text);
+
+			browser = Lookup(new { ebInspNum = number }).Post(target: "gLookupInsp", argument: "s:" + number);
+			Assert.Equal("72", browser.Value("gIndexes$cell$0$gcIndexValue"));
+			Assert.Contains("CRACK", Grid(browser, "gObservations"));
+			Assert.Matches("Ladder +2", Grid(browser.Post(target: "tpInspViewer", argument: "tpUsage"), "gUsage"));
+		}
+
+		[Fact]
+		public void ObservationsOfAnotherTypeOrObservationAreRefused()
+		{
+			FreshDatabase();
+			BLDGServiceInspectionType type = NewType("ROOF", "LEAK");
+			BLDGServiceInspection inspection = new BLDGServiceInspection();
+			inspection.InspectionType.InspectionType = type.InspectionType;
+			inspection.Add();
+			ChildVisualApplet applet = ChildVisualApplet.Start("Welririx.AssetManagement.Building.BLDGCreateServiceInspObsApplet", new Hashtable(), null, null, new object[] { inspection.InspectionNumber });
+			applet.SetControlValue("ebObservation", "CRACK");
+			applet.Invoke("OnSaveObservation", new object[0]);
+			Assert.Equal("Not an observation of this inspection type.", applet.ValidationMessages["ebObservation"]);
+			applet.SetControlValue("ebObservation", "LEAK");
+			applet.SetControlValue("ebSeverity", "HIGH");
+			applet.Invoke("OnSaveObservation", new object[0]);
+			Assert.Equal("Not a severity of this observation.", applet.ValidationMessages["ebSeverity"]);
+			Assert.Equal(0, Database.Query("SELECT * FROM bldg_insp_obs").Rows.Count);
+		}
 	}
 }

@@ -8,6 +8,7 @@
 		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.BuildingAssetApplet">Create Building</a></li>
 		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.LookupBuildingAsset">Look up Buildings</a></li>
 		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.BLDGInspectionTypeApplet">Building Inspection Types</a></li>
+		<li><a href="Default.aspx?start=Welririx.AssetManagement.Building.BLDGLookupServiceInspApplet">Look up Building Inspections</a></li>
 	</ul>
 </body>
 </html>

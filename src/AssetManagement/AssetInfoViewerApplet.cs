@@ -90,6 +90,17 @@ namespace Welririx.AssetManagement
 			return result;
 		}
 
+		// the menu's inspections of this asset
+		public Result OnCreateServiceInspection()
+		{
+			return CallChildApplet(m_APP_CREATESERVINSP, null, InfoViewerComponent.KeyValue);
+		}
+
+		public Result OnCreateComponentInspection()
+		{
+			return CallChildApplet(m_APP_CREATECOMPINSP, null, InfoViewerComponent.KeyValue);
+		}
+
 		protected ArrayList GetSelectedKeys(GridState state)
 		{
 			ArrayList keys = new ArrayList();

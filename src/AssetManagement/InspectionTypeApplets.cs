@@ -66,7 +66,16 @@ namespace Welririx.AssetManagement
 			return state.Refresh(false);
 		}
 
-		public virtual Result OnSave()
+		public Result OnSave()
+		{
+			Result result = SaveRecords();
+			if (result.IsSuccess && ValidationMessages.Count == 0)
+				result = CloseModalView();
+			return result;
+		}
+
+		// the records with their collections, in one transaction
+		protected Result SaveRecords()
 		{
 			Result result = Result.Success;
 			if (ValidatePageControls())
@@ -76,10 +85,7 @@ namespace Welririx.AssetManagement
 				result = Records.BeginTransaction("SaveRecords");
 				result += Records.Update();
 				if (result.IsSuccess)
-				{
 					Records.CommitTransaction("SaveRecords");
-					result = CloseModalView();
-				}
 				else
 					Records.RollBackTransaction("SaveRecords");
 			}

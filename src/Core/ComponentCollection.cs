@@ -133,7 +133,7 @@ namespace Welririx.Core.Business
 		internal Result Save(int ownerKey)
 		{
 			Result result = Result.Success;
-			if (OwnerProperty != null)
+			if (OwnerProperty != null && ownerKey > 1)
 				m_Filters[OwnerProperty] = ownerKey;
 			foreach (Component item in m_Removed)
 			{

@@ -37,20 +37,21 @@ namespace Welririx.Search
 
 		public virtual Result PerformSearch()
 		{
-			return ShowResults(ComponentCollection.Like((Component)CompList.GetByID(m_BIND)), null);
+			return ShowResults(ComponentCollection.Like((Component)CompList.GetByID(m_BIND)), item => true);
 		}
 
 		public Result PerformSearchAddingWhereOps(DBOperativeCollection operatives)
 		{
-			return ShowResults(new ComponentCollection(Type.GetType(m_MONIKER, true)), operatives);
+			return ShowResults(new ComponentCollection(Type.GetType(m_MONIKER, true)), operatives.Matches);
 		}
 
-		private Result ShowResults(ComponentCollection results, DBOperativeCollection operatives)
+		// the rows loaded that the condition keeps
+		protected Result ShowResults(ComponentCollection results, Predicate<object> keep)
 		{
 			Result result = results.Load();
 			foreach (IComponent item in results)
 			{
-				if (operatives != null && !operatives.Matches(item))
+				if (!keep(item))
 					results.Remove(item);
 			}
 			CompList.Add(results, "SearchResults");

@@ -37,6 +37,13 @@ CREATE TABLE bldg_insp_type_sev (sev_key INTEGER PRIMARY KEY AUTOINCREMENT, obs_
 CREATE TABLE bldg_insp_type_comp (type_comp_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_type_key INTEGER, component_type TEXT);
 CREATE TABLE bldg_insp_detail (detail_key INTEGER PRIMARY KEY AUTOINCREMENT, detail_code TEXT, description TEXT);
 CREATE TABLE bldg_insp_type_detail (type_detail_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_type_key INTEGER, detail_key INTEGER);
+CREATE TABLE bldg_service_insp (insp_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_type_key INTEGER, asset_key INTEGER, component_type TEXT,
+	description TEXT, schedule_date TEXT, start_date TEXT, completed_date TEXT, expire_date TEXT, completed_by TEXT, crew TEXT,
+	crew_leader TEXT, length REAL, length_unit TEXT, width REAL, width_unit TEXT, plan_key TEXT, service_request TEXT, comments TEXT);
+CREATE TABLE bldg_insp_obs (insp_obs_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_key INTEGER, obs_key INTEGER, sev_key INTEGER, component_type TEXT, comments TEXT);
+CREATE TABLE bldg_index_history (history_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_key INTEGER, index_key INTEGER, value REAL);
+CREATE TABLE bldg_insp_sample_unit (sample_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_key INTEGER, unit_number TEXT, description TEXT, length REAL, width REAL, area REAL);
+CREATE TABLE bldg_insp_resource (usage_key INTEGER PRIMARY KEY AUTOINCREMENT, insp_key INTEGER, resource TEXT, quantity REAL);
 
 INSERT INTO sqlite_sequence (name, seq) SELECT name, 1 FROM sqlite_master WHERE type = 'table' AND sql LIKE '%AUTOINCREMENT%';
 

@@ -5,6 +5,8 @@
 	<w:NavigationBar ID="NavigationBar1" runat="server">
 		<w:Button ID="btnSave" Text="Save" Rule="DefaultUpdateRule" runat="server" />
 		<w:Button ID="btnMove" Text="Move Assets" Rule="OnMoveAssets" runat="server" />
+		<w:Button ID="btnServiceInspection" Text="Create Service Inspection" Rule="OnCreateServiceInspection" runat="server" />
+		<w:Button ID="btnComponentInspection" Text="Create Component Inspection" Rule="OnCreateComponentInspection" runat="server" />
 	</w:NavigationBar>
 	<w:GroupBox ID="GroupBox1" Caption="Building" runat="server">
 		<w:EditBox ID="EBUnitID" Caption="Building ID" Bind="Building.ID" Required="true" runat="server" />

@@ -136,6 +136,21 @@ namespace Welririx.UI.Web.Controls
 	{
 	}
 
+	/// <summary>
+	/// A date range criterion: the boxes ID + "From" and ID + "To".
+	/// </summary>
+	public class SearchRange : Panel
+	{
+		public string Caption { get; set; } = "";
+
+		protected override void OnInit(EventArgs e)
+		{
+			base.OnInit(e);
+			Controls.Add(new EditBox { ID = ID + "From", Caption = Caption + " from", DataType = "Date" });
+			Controls.Add(new EditBox { ID = ID + "To", Caption = "to", DataType = "Date" });
+		}
+	}
+
 	public class CmdSetCurrentTab
 	{
 		private string m_Pane;
@@ -183,10 +198,6 @@ namespace Welririx.UI.Web.Controls
 	}
 
 	public class MenuCommand : WebControl
-	{
-	}
-
-	public class SearchRange : WebControl
 	{
 	}
 

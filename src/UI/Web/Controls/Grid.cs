@@ -180,7 +180,7 @@ namespace Welririx.UI.Web.Controls
 				{
 					state = new GridState(Applet) { Bind = Bind, KeyColumn = KeyColumn };
 					foreach (GridColumn column in Columns)
-						state.Columns.Add(new GridColumn { ID = column.ID, Bind = column.Bind, Caption = column.Caption, Hidden = column.Hidden });
+						state.Columns.Add(new GridColumn { ID = column.ID, Bind = column.Bind, Caption = column.Caption, Hidden = column.Hidden, Editable = column.Editable });
 					foreach (DataTable table in m_Data)
 						state.AddData(table, false);
 					state.Refresh(true);
