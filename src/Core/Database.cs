@@ -85,8 +85,9 @@ namespace Welririx.Core.Data
 
 		public static void Begin()
 		{
+			SqliteConnection connection = Connection;
 			if (s_Depth++ == 0)
-				s_Transaction = Connection.BeginTransaction();
+				s_Transaction = connection.BeginTransaction();
 		}
 
 		public static void Commit()
