@@ -190,9 +190,7 @@ namespace Welririx.UI.Web.Controls
 					ShowValue(control, null);
 				else if (control.Bind != "" && !m_Invalid.Contains(control))
 					control.Text = BoundText(control);
-				else if (control.Text != (string)m_Shown[control])
-					ControlValues[control.ID] = control.Text;
-				else
+				else if (control.Text == (string)m_Shown[control])
 					control.Text = Converter.CastToString(ControlValues[control.ID]);
 				ControlValues[control.ID] = control.Text;
 				if (((WebControl)control).Enabled)
