@@ -107,12 +107,8 @@ namespace Welririx.AssetManagement
 		}
 	}
 
-	public class AssetCollection : ComponentCollection, IAssetCollection
+	public class AssetCollection : ComponentCollection<Asset>, IAssetCollection
 	{
-		public AssetCollection() : base(typeof(Asset))
-		{
-		}
-
 		public int Site
 		{
 			set { SetProperty("Site", value); }
@@ -130,11 +126,8 @@ namespace Welririx.AssetManagement
 		[Column("message")] public string Message { get; set; } = "";
 	}
 
-	public class SafetyMessageCollection : ComponentCollection
+	public class SafetyMessageCollection : ComponentCollection<SafetyMessage>
 	{
-		public SafetyMessageCollection() : base(typeof(SafetyMessage))
-		{
-		}
 	}
 
 	[Table("asset_address", "asset_address_key", "asset_key", "address_key")]
@@ -148,10 +141,7 @@ namespace Welririx.AssetManagement
 		[Column("address_key")] public Welririx.Property.Address Address { get { return Ref(ref m_Address); } }
 	}
 
-	public class AssetAddressCollection : ComponentCollection, IAssetAddressCollection
+	public class AssetAddressCollection : ComponentCollection<AssetAddress>, IAssetAddressCollection
 	{
-		public AssetAddressCollection() : base(typeof(AssetAddress))
-		{
-		}
 	}
 }

@@ -153,4 +153,11 @@ namespace Welririx.Core.Business
 			return result;
 		}
 	}
+
+	public class ComponentCollection<T> : ComponentCollection where T : Component
+	{
+		public ComponentCollection() : base(typeof(T))
+		{
+		}
+	}
 }

@@ -46,12 +46,8 @@ namespace Welririx.AssetManagement.Building
 		}
 	}
 
-	public class BuildingFloorCollection : ComponentCollection, IBuildingFloorCollection
+	public class BuildingFloorCollection : ComponentCollection<BuildingFloor>, IBuildingFloorCollection
 	{
-		public BuildingFloorCollection() : base(typeof(BuildingFloor))
-		{
-		}
-
 		public int Building
 		{
 			set { SetProperty("Building", value); }
@@ -95,12 +91,8 @@ namespace Welririx.AssetManagement.Building
 		}
 	}
 
-	public class BuildingRoomCollection : ComponentCollection, IBuildingRoomCollection
+	public class BuildingRoomCollection : ComponentCollection<BuildingRoom>, IBuildingRoomCollection
 	{
-		public BuildingRoomCollection() : base(typeof(BuildingRoom))
-		{
-		}
-
 		public int Building
 		{
 			set { SetProperty("Building", value); }
@@ -128,10 +120,7 @@ namespace Welririx.AssetManagement.Building
 		}
 	}
 
-	public class BLDGLinkComponentCollection : ComponentCollection
+	public class BLDGLinkComponentCollection : ComponentCollection<BLDGLinkComponent>
 	{
-		public BLDGLinkComponentCollection() : base(typeof(BLDGLinkComponent))
-		{
-		}
 	}
 }

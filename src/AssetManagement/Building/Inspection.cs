@@ -31,11 +31,8 @@ namespace Welririx.AssetManagement.Building
 		public BLDGServiceInspectionTypeCompCollection Components { get { return Owned(ref m_Components, "InspectionType"); } }
 	}
 
-	public class BLDGServiceInspectionTypeCollection : ComponentCollection
+	public class BLDGServiceInspectionTypeCollection : ComponentCollection<BLDGServiceInspectionType>
 	{
-		public BLDGServiceInspectionTypeCollection() : base(typeof(BLDGServiceInspectionType))
-		{
-		}
 	}
 
 	[Table("bldg_insp_type_index", "index_key")]
@@ -49,11 +46,8 @@ namespace Welririx.AssetManagement.Building
 		[Column("description")] public string Description { get; set; } = "";
 	}
 
-	public class BLDGServiceInspectionTypeIndexCollection : ComponentCollection
+	public class BLDGServiceInspectionTypeIndexCollection : ComponentCollection<BLDGServiceInspectionTypeIndex>
 	{
-		public BLDGServiceInspectionTypeIndexCollection() : base(typeof(BLDGServiceInspectionTypeIndex))
-		{
-		}
 	}
 
 	[Table("bldg_insp_type_obs", "obs_key", "insp_type_key", "obs_code")]
@@ -72,11 +66,8 @@ namespace Welririx.AssetManagement.Building
 		public BLDGServiceInspectionTypeObSeverityCollection Severities { get { return Owned(ref m_Severities, "ObservationDefinitionKey"); } }
 	}
 
-	public class BLDGServiceInspectionTypeObservationCollection : ComponentCollection
+	public class BLDGServiceInspectionTypeObservationCollection : ComponentCollection<BLDGServiceInspectionTypeObservation>
 	{
-		public BLDGServiceInspectionTypeObservationCollection() : base(typeof(BLDGServiceInspectionTypeObservation))
-		{
-		}
 	}
 
 	[Table("bldg_insp_type_sev", "sev_key", "obs_key", "sev_code")]
@@ -90,11 +81,8 @@ namespace Welririx.AssetManagement.Building
 		[Column("description")] public string Description { get; set; } = "";
 	}
 
-	public class BLDGServiceInspectionTypeObSeverityCollection : ComponentCollection
+	public class BLDGServiceInspectionTypeObSeverityCollection : ComponentCollection<BLDGServiceInspectionTypeObSeverity>
 	{
-		public BLDGServiceInspectionTypeObSeverityCollection() : base(typeof(BLDGServiceInspectionTypeObSeverity))
-		{
-		}
 	}
 
 	[Table("bldg_insp_type_comp", "type_comp_key")]
@@ -108,11 +96,8 @@ namespace Welririx.AssetManagement.Building
 		[Column("component_type")] public CodeValue ComponentType { get { return m_ComponentType; } }
 	}
 
-	public class BLDGServiceInspectionTypeCompCollection : ComponentCollection
+	public class BLDGServiceInspectionTypeCompCollection : ComponentCollection<BLDGServiceInspectionTypeComp>
 	{
-		public BLDGServiceInspectionTypeCompCollection() : base(typeof(BLDGServiceInspectionTypeComp))
-		{
-		}
 	}
 
 	[Table("bldg_component_type", "type_key", "code")]
@@ -142,10 +127,7 @@ namespace Welririx.AssetManagement.Building
 		[Column("detail_key")] public BLDGServiceInspectionDetail Detail { get { return Ref(ref m_Detail); } }
 	}
 
-	public class BLDGServiceInspectionTypeDetailCollection : ComponentCollection
+	public class BLDGServiceInspectionTypeDetailCollection : ComponentCollection<BLDGServiceInspectionTypeDetail>
 	{
-		public BLDGServiceInspectionTypeDetailCollection() : base(typeof(BLDGServiceInspectionTypeDetail))
-		{
-		}
 	}
 }

@@ -70,11 +70,8 @@ namespace Welririx.AssetManagement.Building
 		[Column("comments")] public string Comments { get; set; } = "";
 	}
 
-	public class BLDGServiceInspectionObservationCollection : ComponentCollection
+	public class BLDGServiceInspectionObservationCollection : ComponentCollection<BLDGServiceInspectionObservation>
 	{
-		public BLDGServiceInspectionObservationCollection() : base(typeof(BLDGServiceInspectionObservation))
-		{
-		}
 	}
 
 	[Table("bldg_index_history", "history_key")]
@@ -89,11 +86,8 @@ namespace Welririx.AssetManagement.Building
 		[Column("value")] public double Value { get; set; }
 	}
 
-	public class BLDGIndexHistoryCollection : ComponentCollection
+	public class BLDGIndexHistoryCollection : ComponentCollection<BLDGIndexHistory>
 	{
-		public BLDGIndexHistoryCollection() : base(typeof(BLDGIndexHistory))
-		{
-		}
 	}
 
 	[Table("bldg_insp_sample_unit", "sample_key")]
@@ -110,11 +104,8 @@ namespace Welririx.AssetManagement.Building
 		[Column("area")] public double Area { get; set; }
 	}
 
-	public class BLDGInspectionSampleUnitCollection : ComponentCollection
+	public class BLDGInspectionSampleUnitCollection : ComponentCollection<BLDGInspectionSampleUnit>
 	{
-		public BLDGInspectionSampleUnitCollection() : base(typeof(BLDGInspectionSampleUnit))
-		{
-		}
 	}
 
 	[Table("bldg_insp_resource", "usage_key")]
@@ -128,10 +119,7 @@ namespace Welririx.AssetManagement.Building
 		[Column("quantity")] public double Quantity { get; set; }
 	}
 
-	public class BLDGInspectionResourceUsageCollection : ComponentCollection
+	public class BLDGInspectionResourceUsageCollection : ComponentCollection<BLDGInspectionResourceUsage>
 	{
-		public BLDGInspectionResourceUsageCollection() : base(typeof(BLDGInspectionResourceUsage))
-		{
-		}
 	}
 }
