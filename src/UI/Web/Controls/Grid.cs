@@ -216,8 +216,9 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		internal void Show()
+		protected override void OnPreRender(EventArgs e)
 		{
+			base.OnPreRender(e);
 			Page.ClientScript.GetPostBackEventReference(this, "");
 		}
 

@@ -198,8 +198,6 @@ namespace Welririx.UI.Web.Controls
 				else
 					Applet.DisabledControls[control.ID] = true;
 			}
-			foreach (Grid grid in FindAll(this, typeof(Grid)))
-				grid.Show();
 			AddMessageBox();
 			string header = "<a href=\"" + ResolveUrl("~/Default.aspx") + "\">Home</a><h2>" + HttpUtility.HtmlEncode(Applet.Title != "" ? Applet.Title : HeaderTitle) + "</h2>";
 			foreach (string message in Applet.Messages)
