@@ -65,17 +65,9 @@ namespace Welririx.AssetManagement
 			Result result = Result.Success;
 			if (ValidatePageControls())
 			{
-				IBusinessComponent asset = InfoViewerComponent;
-				asset.ProcessCollectionsRecursively = true;
-				result = asset.BeginTransaction("DefaultUpdate");
-				result += asset.Update();
+				result = UpdateInTransaction(InfoViewerComponent);
 				if (result.IsSuccess)
-				{
-					asset.CommitTransaction("DefaultUpdate");
 					UpdateGridStates();
-				}
-				else
-					asset.RollBackTransaction("DefaultUpdate");
 			}
 			return result;
 		}

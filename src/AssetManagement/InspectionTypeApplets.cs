@@ -74,21 +74,12 @@ namespace Welririx.AssetManagement
 			return result;
 		}
 
-		// the records with their collections, in one transaction
+		// the records with their collections, when the page's values are valid
 		protected Result SaveRecords()
 		{
 			Result result = Result.Success;
 			if (ValidatePageControls())
-			{
-				if (Records is IBusinessComponent)
-					((IBusinessComponent)Records).ProcessCollectionsRecursively = true;
-				result = Records.BeginTransaction("SaveRecords");
-				result += Records.Update();
-				if (result.IsSuccess)
-					Records.CommitTransaction("SaveRecords");
-				else
-					Records.RollBackTransaction("SaveRecords");
-			}
+				result = UpdateInTransaction(Records);
 			return result;
 		}
 	}

@@ -258,6 +258,20 @@ namespace Welririx.UI.Web
 			return NewComponent(moniker);
 		}
 
+		// a component with its collections, or a collection, updated in one transaction
+		protected Result UpdateInTransaction(IComponent component)
+		{
+			if (component is IBusinessComponent)
+				((IBusinessComponent)component).ProcessCollectionsRecursively = true;
+			Result result = component.BeginTransaction("Update");
+			result += component.Update();
+			if (result.IsSuccess)
+				component.CommitTransaction("Update");
+			else
+				component.RollBackTransaction("Update");
+			return result;
+		}
+
 		public object GetStateValue(string name)
 		{
 			return m_State[name];
