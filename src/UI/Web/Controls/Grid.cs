@@ -22,7 +22,7 @@ namespace Welririx.UI.Web.Controls
 
 	/// <summary>
 	/// A grid's rows, selection and deletions, kept in the applet's control values under the grid's ID.
-	/// Rows come from the bound collection (Bind: read when the state is made and on Refresh) or from AddData.
+	/// Rows come from the bound collection (Bind: read on Refresh, which a view or tab shown anew does) or from AddData.
 	/// </summary>
 	public class GridState
 	{
@@ -183,7 +183,6 @@ namespace Welririx.UI.Web.Controls
 						state.Columns.Add(new GridColumn { ID = column.ID, Bind = column.Bind, Caption = column.Caption, Hidden = column.Hidden, Editable = column.Editable });
 					foreach (DataTable table in m_Data)
 						state.AddData(table, false);
-					state.Refresh(true);
 					Applet.VContext.ControlValues[ID] = state;
 				}
 				return state;
