@@ -43,11 +43,6 @@ namespace Welririx.Tests
 			return browser;
 		}
 
-		private static string Messages(Browser browser)
-		{
-			return string.Join("|", Regex.Matches(browser.Html, "class=\"(message|validation)\">([^<]*)").Cast<Match>().Select(m => m.Groups[2].Value));
-		}
-
 		private object Stored(string column, string id)
 		{
 			Database.FilePath = m_Site.DatabasePath;
@@ -84,6 +79,8 @@ namespace Welririx.Tests
 			browser.Post(new { EBUnitID = "B-110", EBAssetDescription = "Renamed" }, "btnSave");
 			Assert.Contains("This ID exists already", browser.Text);
 			Assert.Equal("Store west", Stored("description", "B-111"));
+			Tab(m_Site.Reopen("B-111"), "tpLocation").Post(new { EBXCoordinate = "512345.67" }, "btnSave");
+			Assert.Equal("512345.67", Tab(m_Site.Reopen("B-111"), "tpLocation").Value("EBXCoordinate"));
 		}
 	
 		[Fact]
@@ -143,7 +140,7 @@ namespace Welririx.Tests
 			AddFloor(browser, "F1", "Ground");
 			AddFloor(browser, "F2", "First");
 			AddFloor(browser, "F1");
-			Assert.Contains("Duplicate Floor ID found", Messages(browser));
+			Assert.Contains("Duplicate Floor ID found", browser.Messages());
 			browser.Post(button: "button2");
 			string[] keys = browser.Keys("gdFloor", "u");
 			Assert.Equal(2, keys.Length);
@@ -154,15 +151,16 @@ namespace Welririx.Tests
 			Assert.Contains("First floor", browser.Text);
 
 			AddRoom(browser, "R1", "F1");
-			Tab(browser, "tpFloor").Post(target: "gdFloor", argument: "d:" + keys[0]);
-			Assert.Contains("This floor has rooms", Messages(browser));
+			Tab(browser, "tpFloor").Post(target: "gdFloor", argument: "d:0");
+			Assert.Contains("This floor has rooms", browser.Messages());
 			browser.Post(button: "btnBoxCancel");
 			Assert.Equal(keys, browser.Keys("gdFloor", "u"));
-			browser.Post(target: "gdFloor", argument: "d:" + keys[0]).Post(button: "btnBoxOk");
+			Assert.DoesNotContain("btnBox", browser.Html);
+			browser.Post(target: "gdFloor", argument: "d:0").Post(button: "btnBoxOk");
 			Assert.Equal(new[] { keys[1] }, browser.Keys("gdFloor", "u"));
-			browser.Post(target: "gdFloor", argument: "d:" + keys[1]);
+			browser.Post(target: "gdFloor", argument: "d:0");
 			Assert.Empty(browser.Keys("gdFloor", "u"));
-			Assert.Empty(Messages(browser));
+			Assert.Empty(browser.Messages());
 		}
 
 		[Fact]
@@ -179,9 +177,9 @@ namespace Welririx.Tests
 			browser.Post(button: "button1");
 			AddRoom(browser, "R2", "f2");
 			AddRoom(browser, "R3", "F9");
-			Assert.Contains("That floor is not in this building.", Messages(browser));
+			Assert.Contains("That floor is not in this building.", browser.Messages());
 			browser.Post(new { ebRoomID = "R1", ebFloorID = "F2" }, "button1");
-			Assert.Contains("Duplicate Room ID found", Messages(browser));
+			Assert.Contains("Duplicate Room ID found", browser.Messages());
 			browser.Post(button: "button2");
 
 			browser.Post(target: "gdRoom", argument: "u:" + browser.Keys("gdRoom", "u")[0]);
@@ -191,19 +189,13 @@ namespace Welririx.Tests
 			Assert.Matches("R2 +F2", browser.Text);
 		}
 	
-		private Browser Reopen(string id)
-		{
-			Browser browser = new Browser(m_Site).Start("Welririx.AssetManagement.Building.LookupBuildingAsset").Post(new { EBBuildingID = id }, "btnSearch");
-			return browser.Post(target: "gdSearch", argument: "s:" + browser.Keys("gdSearch", "s")[0]);
-		}
-
 		[Fact]
 		public void AddressesLinkUnlink()
 		{
 			Tab(OpenBuilding("B-300"), "tpAddresses").Post(target: "gAddressesGrid", argument: "a").Post(new { ebNewStreet = "1 Main St", ebNewCity = "Springfield" }, "btnAdd");
 			Browser browser = Tab(OpenBuilding("B-310"), "tpAddresses").Post(target: "gAddressesGrid", argument: "a");
 			browser.Post(button: "btnAdd");
-			Assert.Contains("Required", Messages(browser));
+			Assert.Contains("Required", browser.Messages());
 			browser.Post(new { ebNewStreet = "9 New Rd" }, "btnAdd");
 			browser.Post(target: "gAddressesGrid", argument: "a").Post(new { ebStreet = "1 main" }, "btnSearch");
 			string existing = Assert.Single(browser.Keys("gAddresses", "s"));
@@ -212,9 +204,9 @@ namespace Welririx.Tests
 			Assert.Equal(2, browser.Keys("gAddressesGrid", "d").Length);
 			Assert.Contains("Springfield", browser.Text);
 
-			browser.Post(target: "gAddressesGrid", argument: "d:" + existing);
-			Assert.DoesNotContain("Springfield", Tab(Reopen("B-310"), "tpAddresses").Text);
-			Assert.Contains("9 New Rd", Tab(Reopen("B-310"), "tpAddresses").Text);
+			browser.Post(target: "gAddressesGrid", argument: "d:1");
+			Assert.DoesNotContain("Springfield", Tab(m_Site.Reopen("B-310"), "tpAddresses").Text);
+			Assert.Contains("9 New Rd", Tab(m_Site.Reopen("B-310"), "tpAddresses").Text);
 		}
 
 		[Fact]
@@ -230,7 +222,7 @@ namespace Welririx.Tests
 			string shed = Stored("asset_key", "B-410").ToString();
 			browser.Post(browser.Checked("gAssets", shed), target: "gAssets", argument: "m");
 			browser.Post(new { ebFloor = "F2", ebRoom = "R1" }, "button1");
-			Assert.Contains("That room is not on the chosen floor.", Messages(browser));
+			Assert.Contains("That room is not on the chosen floor.", browser.Messages());
 			browser.Post(new { ebFloor = "F1", ebRoom = "" }, "button3");
 			browser.Post(target: "gAssetPopup", argument: "s:" + browser.Keys("gAssetPopup", "s")[0]);
 			Assert.Equal("R1", browser.Value("ebRoom"));
@@ -238,7 +230,7 @@ namespace Welririx.Tests
 			Assert.Matches("B-410 +Shed +F1 +R1", browser.Text);
 			Assert.Equal(Stored("asset_key", "B-400"), Stored("site_key", "B-410"));
 
-			browser.Post(target: "gAssocAssets", argument: "d:" + shed);
+			browser.Post(target: "gAssocAssets", argument: "d:0");
 			Assert.Equal(1L, Stored("site_key", "B-410"));
 			Assert.Equal(1L, Stored("room_key", "B-410"));
 		}
@@ -250,21 +242,16 @@ namespace Welririx.Tests
 			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "ROOF" } }, target: "gdComponents", argument: "i");
 			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "HVAC" } }, target: "gdComponents", argument: "i");
 			browser.Post(button: "btnSave");
-			Assert.Equal(new[] { "ROOF", "HVAC" }, Tab(Reopen("B-500"), "tpComponents").Keys("gdComponents", "d"));
-			browser.Post(target: "gdComponents", argument: "d:HVAC");
-			Browser reopened = Tab(Reopen("B-500"), "tpComponents");
-			Assert.Equal(new[] { "ROOF" }, reopened.Keys("gdComponents", "d"));
+			Assert.Matches("ROOF .*HVAC ", Tab(m_Site.Reopen("B-500"), "tpComponents").Grid("gdComponents"));
+			browser.Post(target: "gdComponents", argument: "d:1");
+			Browser reopened = Tab(m_Site.Reopen("B-500"), "tpComponents");
+			Assert.DoesNotContain("HVAC", reopened.Grid("gdComponents"));
 			Assert.Contains("Roof", reopened.Text);
 		}
 	
 		private Browser StartWizard(string id)
 		{
 			return new Browser(m_Site).Start("Welririx.AssetManagement.Building.BuildingAssetApplet").Post(new { EBUnitID = id, EBAssetDescription = "Wizard" }, "btnNext");
-		}
-
-		private static string Grid(Browser browser, string grid)
-		{
-			return Regex.Replace(Regex.Match(browser.Html, "id=\"[^\"]*" + grid + "\">.*?</table>", RegexOptions.Singleline).Value, "<[^>]+>", " ");
 		}
 
 		[Fact]
@@ -281,20 +268,20 @@ namespace Welririx.Tests
 			browser.Post(target: "gdRoom", argument: "u:R2");
 			Assert.Equal("F2", browser.Value("ebFloorID"));
 			browser.Post(new { ebDescription = "Second" }, "button1");
-			Assert.Matches("R2 +Second +F2", Grid(browser, "gdRoom"));
-			browser.Post(target: "gdFloor", argument: "d:F2");
-			Assert.DoesNotContain("F2", Grid(browser, "gdFloor"));
-			Assert.DoesNotContain("R2", Grid(browser, "gdRoom"));
+			Assert.Matches("R2 +Second +F2", browser.Grid("gdRoom"));
+			browser.Post(target: "gdFloor", argument: "d:1");
+			Assert.DoesNotContain("F2", browser.Grid("gdFloor"));
+			Assert.DoesNotContain("R2", browser.Grid("gdRoom"));
 			browser.Post(target: "gAddressesGrid", argument: "a").Post(new { ebNewStreet = "5 Wizard Way" }, "btnAdd");
 			browser.Post(target: "gBldgAssocAssets", argument: "a");
 			browser.Post(browser.Checked("gAssets", Stored("asset_key", "B-610").ToString()), target: "gAssets", argument: "m");
 			browser.Post(new { ebFloor = "F1", ebRoom = "R1" }, "button1");
-			Assert.Contains("B-610", Grid(browser, "gBldgAssocAssets"));
+			Assert.Contains("B-610", browser.Grid("gBldgAssocAssets"));
 			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "ROOF" } }, target: "gdComponents", argument: "i");
 
 			browser.Post(button: "btnFinish").Post(button: "btnOpen");
 			Assert.Single(Tab(browser, "tpFloor").Keys("gdFloor", "u"));
-			Assert.Contains(" F1 ", Grid(browser, "gdFloor"));
+			Assert.Contains(" F1 ", browser.Grid("gdFloor"));
 			Assert.Matches("R1 +F1", Tab(browser, "tpRoom").Text);
 			Assert.DoesNotContain("R2", browser.Text);
 			Assert.Contains("5 Wizard Way", Tab(browser, "tpAddresses").Text);
@@ -308,11 +295,11 @@ namespace Welririx.Tests
 			Browser browser = StartWizard("B-620");
 			browser.Post(target: "gdFloor", argument: "a").Post(new { ebFloorID = "F1" }, "button1");
 			browser.Post(target: "gdFloor", argument: "a").Post(new { ebFloorID = "F1" }, "button1");
-			Assert.Equal("Duplicate Floor ID found", Messages(browser));
+			Assert.Equal("Duplicate Floor ID found", browser.Messages());
 			browser.Post(button: "button2").Post(target: "gdRoom", argument: "a").Post(new { ebRoomID = "R1", ebFloorID = "F9" }, "button1");
-			Assert.Equal("Invalid Floor ID", Messages(browser));
+			Assert.Equal("Invalid Floor ID", browser.Messages());
 			browser.Post(new { ebRoomID = "R1", ebFloorID = "F1" }, "button1").Post(target: "gdRoom", argument: "a").Post(new { ebRoomID = "r1", ebFloorID = "F1" }, "button1");
-			Assert.Equal("Duplicate Room ID found", Messages(browser));
+			Assert.Equal("Duplicate Room ID found", browser.Messages());
 			browser.Post(button: "button2").Post(button: "btnFinish");
 			Assert.Contains("AssetManagementStatus.aspx", browser.Url);
 		}
@@ -336,23 +323,23 @@ namespace Welririx.Tests
 		public void MoveAssetsBetweenFloorsAndRooms()
 		{
 			Browser browser = BuildingWithTwoAssetsSited();
-			Assert.Matches("B-720 +Silo +F1 +R1", Grid(browser, "gAssocAssets"));
+			Assert.Matches("B-720 +Silo +F1 +R1", browser.Grid("gAssocAssets"));
 			browser.Post(button: "btnMove").Post(new { ebFromRoom = "R1", ebToRoom = "R9" }, "btnToRoom");
 			browser.Post(target: "gAssetPopup", argument: "s:" + browser.Keys("gAssetPopup", "s")[1]);
 			Assert.Equal("R2", browser.Value("ebToRoom"));
 			Assert.Equal("F2", browser.Value("ebToFloor"));
 			browser.Post(button: "button1");
-			Assert.Equal(2, Regex.Matches(Grid(browser, "gAssets"), "F1 +R1").Count);
+			Assert.Equal(2, Regex.Matches(browser.Grid("gAssets"), "F1 +R1").Count);
 			browser.Post(button: "button1");
-			Assert.Equal("Select Asset(s) to Move", Messages(browser));
+			Assert.Equal("Select Asset(s) to Move", browser.Messages());
 			browser.Post(button: "button3");
 			Assert.Equal("R1", browser.Value("ebFromRoom"));
 			browser.Post(button: "button1");
 			browser.Post(browser.Checked("gAssets", Stored("asset_key", "B-710").ToString(), Stored("asset_key", "B-720").ToString()), "button1");
-			Assert.Contains("The assets were moved.", Messages(browser));
+			Assert.Contains("The assets were moved.", browser.Messages());
 			Assert.Contains("BuildingAssetInfoViewer.aspx", browser.Url);
-			Assert.Matches("B-710 +Crane +F2 +R2", Grid(browser, "gAssocAssets"));
-			Assert.Matches("B-720 +Silo +F2 +R2", Grid(Tab(Reopen("B-700"), "tpAssocAsset"), "gAssocAssets"));
+			Assert.Matches("B-710 +Crane +F2 +R2", browser.Grid("gAssocAssets"));
+			Assert.Matches("B-720 +Silo +F2 +R2", Tab(m_Site.Reopen("B-700"), "tpAssocAsset").Grid("gAssocAssets"));
 		}
 
 		[Fact]
@@ -363,13 +350,13 @@ namespace Welririx.Tests
 			AddFloor(browser, "F2");
 			AddRoom(browser, "R1", "F1");
 			browser.Post(button: "btnMove").Post(new { ebToFloor = "F2" }, "button1");
-			Assert.Equal("Enter the floor or room to move from.", Messages(browser));
+			Assert.Equal("Enter the floor or room to move from.", browser.Messages());
 			browser.Post(new { ebFromFloor = "F9", ebToFloor = "" }, "button1");
-			Assert.Equal("Enter the floor or room to move to.", Messages(browser));
+			Assert.Equal("Enter the floor or room to move to.", browser.Messages());
 			browser.Post(new { ebFromFloor = "F9", ebToFloor = "F2", ebToRoom = "R9" }, "button1");
-			Assert.Equal("That floor is not in this building.|That room is not in this building.", Messages(browser));
+			Assert.Equal("That floor is not in this building.|That room is not in this building.", browser.Messages());
 			browser.Post(new { ebFromFloor = "F2", ebFromRoom = "R1", ebToRoom = "" }, "button1");
-			Assert.Equal("That room is not on the given floor.", Messages(browser));
+			Assert.Equal("That room is not on the given floor.", browser.Messages());
 			Assert.Contains("MoveBuildingAssets.aspx", browser.Url);
 		}
 	}

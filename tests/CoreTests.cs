@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
 using Welririx.AssetManagement.Building;
 using Welririx.Core;
@@ -17,8 +15,7 @@ namespace Welririx.Tests
 	{
 		public CoreTests()
 		{
-			Database.FilePath = Path.Combine(Path.GetTempPath(), "welririx-core-" + Guid.NewGuid().ToString("N") + ".db");
-			Database.SchemaPath = Path.Combine(Site.Root, "web", "App_Data", "schema.sql");
+			Site.FreshDatabase();
 		}
 
 		private static string[] FloorIds(int buildingKey)

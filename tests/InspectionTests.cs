@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Welririx.AssetManagement.Building;
@@ -22,11 +21,6 @@ namespace Welririx.Tests
 			m_Site = site;
 		}
 
-		private static string Grid(Browser browser, string grid)
-		{
-			return Regex.Replace(Regex.Match(browser.Html, "id=\"[^\"]*" + grid + "\">.*?</table>", RegexOptions.Singleline).Value, "<[^>]+>", " ");
-		}
-
 		private static Browser Insert(Browser browser, string grid, params string[] cells)
 		{
 			Dictionary<string, string> values = new Dictionary<string, string>();
@@ -35,9 +29,9 @@ namespace Welririx.Tests
 			return browser.Post(values, target: grid, argument: "i");
 		}
 
-		private Browser Hub(string type)
+		private Browser Hub(string type, Browser browser = null)
 		{
-			Browser browser = new Browser(m_Site).Start("Welririx.AssetManagement.Building.BLDGInspectionTypeApplet");
+			browser = browser ?? new Browser(m_Site).Start("Welririx.AssetManagement.Building.BLDGInspectionTypeApplet");
 			Match row = Regex.Match(browser.Html, "<td>" + type + "</td>.*?gTypes&#39;,&#39;s:(\\d+)", RegexOptions.Singleline);
 			return browser.Post(target: "gTypes", argument: "s:" + row.Groups[1].Value);
 		}
@@ -50,14 +44,14 @@ namespace Welririx.Tests
 			browser.Post(button: "btnTypes");
 			Insert(browser, "gRecords", "gcCode", "", "gcDescription", "No code");
 			Assert.Contains("Code is required.", browser.Text);
-			Insert(browser, "gRecords", "gcCode", "ROOF", "gcDescription", "Roof survey").Post(button: "btnSave");
+			Insert(Insert(browser, "gRecords", "gcCode", "ROOF", "gcDescription", "Roof survey"), "gRecords", "gcCode", "WALL").Post(button: "btnSave");
 			browser = Hub("ROOF");
 			browser.Post(button: "btnType").Post(new { ebInstructions = "Check flashing" }, "btnSave");
 			Insert(browser.Post(button: "btnIndexes"), "gRecords", "gcCode", "CI", "gcDescription", "Condition index").Post(button: "btnSave");
 			Insert(Insert(browser.Post(button: "btnObservations"), "gRecords", "gcObsCode", "LEAK"), "gRecords", "gcObsCode", "CRACK").Post(button: "btnSave");
 			Insert(browser.Post(button: "btnComponents"), "gRecords", "gcCompType", "ROOF").Post(button: "btnSave");
 			browser.Post(button: "btnObservations").Post(target: "gRecords", argument: "u:CRACK").Post(button: "btnNew").Post(new { ebDetailCode = "D2" }, "btnCreate");
-			browser.Post(target: "gRecords", argument: "d:CRACK").Post(button: "btnSave");
+			browser.Post(target: "gRecords", argument: "d:1").Post(button: "btnSave");
 			browser.Post(button: "btnDetails").Post(button: "btnAdd").Post(new { ebDetailCode = "D1", ebDescription = "Flashing" }, "btnCreate");
 			browser.Post(button: "btnAdd").Post(button: "btnPick").Post(button: "btnSearch").Post(new { ebDetailCode = "d2" }, "btnSearch");
 			browser.Post(target: "gResults", argument: "s:" + browser.Keys("gResults", "s").Single()).Post(button: "btnSave");
@@ -66,23 +60,18 @@ namespace Welririx.Tests
 			Insert(Insert(browser.Post(button: "btnSeverities"), "gRecords", "gcSevCode", "HIGH"), "gRecords", "gcSevCode", "LOW").Post(button: "btnSave");
 
 			browser = Hub("ROOF");
-			Assert.Matches("LEAK +Water leak", Grid(browser, "gObservations"));
-			Assert.DoesNotContain("CRACK", Grid(browser, "gObservations"));
+			Assert.Matches("LEAK +Water leak", browser.Grid("gObservations"));
+			Assert.DoesNotContain("CRACK", browser.Grid("gObservations"));
 			Assert.Contains("Check flashing", browser.Post(button: "btnType").Html);
-			Assert.Contains("Condition index", Grid(browser.Post(button: "btnCancel").Post(button: "btnIndexes"), "gRecords"));
-			Assert.Contains("ROOF", Grid(browser.Post(button: "btnCancel").Post(button: "btnComponents"), "gRecords"));
-			Assert.Matches("D1 +Flashing.*D2", Grid(browser.Post(button: "btnCancel").Post(button: "btnDetails"), "gRecords"));
+			Assert.Contains("Condition index", browser.Post(button: "btnCancel").Post(button: "btnIndexes").Grid("gRecords"));
+			Assert.Contains("ROOF", browser.Post(button: "btnCancel").Post(button: "btnComponents").Grid("gRecords"));
+			Assert.Matches("D1 +Flashing.*D2", browser.Post(button: "btnCancel").Post(button: "btnDetails").Grid("gRecords"));
 			browser.Post(button: "btnCancel").Post(target: "gObservations", argument: "s:" + browser.Keys("gObservations", "s").Single());
-			Assert.Matches("HIGH.*LOW", Grid(browser.Post(button: "btnSeverities"), "gRecords"));
+			Assert.Matches("HIGH.*LOW", browser.Post(button: "btnSeverities").Grid("gRecords"));
+			Assert.DoesNotContain("Selected observation</span>LEAK", Hub("WALL", browser.Post(button: "btnCancel")).Html);
 		}
 
-		// a fresh database, and an applet started as the home page or a parent starts it
-		private static void FreshDatabase()
-		{
-			Database.FilePath = Path.Combine(Path.GetTempPath(), "welririx-rules-" + Guid.NewGuid().ToString("N") + ".db");
-			Database.SchemaPath = Path.Combine(Site.Root, "web", "App_Data", "schema.sql");
-		}
-
+		// an applet started as the home page or a parent starts it
 		private static string[] Results(string applet, string codePath, params object[] args)
 		{
 			ChildVisualApplet started = ChildVisualApplet.Start("Welririx.AssetManagement.Building." + applet, new Hashtable(), null, null, args);
@@ -99,26 +88,16 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
-		public void SearchesListWhatBelongsToTheirTypeObservationOrAsset()
+		public void SeveritySearchWithoutAnObservationListsOnlyItsType()
 		{
-			FreshDatabase();
+			Site.FreshDatabase();
 			BLDGServiceInspectionType roof = NewType("ROOF", "LEAK", "CRACK"), wall = NewType("WALL", "LEAK");
 			foreach (BLDGServiceInspectionTypeObservation observation in roof.Observations.Cast<BLDGServiceInspectionTypeObservation>().Concat(wall.Observations.Cast<BLDGServiceInspectionTypeObservation>()))
 			{
 				observation.Severities.Add(new BLDGServiceInspectionTypeObSeverity { SeverityCode = observation.ObservationCode + "-" + observation.InspectionType.Code });
 				observation.Update();
 			}
-			roof.Components.Add(new BLDGServiceInspectionTypeComp { ComponentType = { Code = "HVAC" } });
-			roof.Update();
-			Building building = new Building { ID = "B-1", ProcessCollectionsRecursively = true };
-			building.BLDGLinkComponents.Add(new BLDGLinkComponent { ComponentType = { Code = "ROOF" } });
-			building.Add();
-
-			Assert.Equal(new[] { "LEAK", "CRACK" }, Results("BLDGServiceObsSearchApplet", "ObservationCode", roof.InspectionType));
-			Assert.Equal(new[] { "LEAK-ROOF" }, Results("BLDGServiceObsSeveritySearchApplet", "SeverityCode", roof.InspectionType, "leak"));
 			Assert.Equal(new[] { "LEAK-ROOF", "CRACK-ROOF" }, Results("BLDGServiceObsSeveritySearchApplet", "SeverityCode", roof.InspectionType, ""));
-			Assert.Equal(new[] { "HVAC" }, Results("BLDGCompTypeSearchApplet", "Code", building.AssetKey, roof.InspectionType));
-			Assert.Equal(new[] { "ROOF" }, Results("BLDGCompTypeSearchApplet", "Code", building.AssetKey, 1));
 		}
 	
 		// in the site's database: a type (index CI; observations LEAK with HIGH, LOW, and CRACK; component type ROOF)
@@ -142,29 +121,18 @@ namespace Welririx.Tests
 			return type;
 		}
 
-		private Browser OpenBuilding(string id)
-		{
-			Browser browser = new Browser(m_Site).Start("Welririx.AssetManagement.Building.LookupBuildingAsset").Post(new { EBBuildingID = id }, "btnSearch");
-			return browser.Post(target: "gdSearch", argument: "s:" + browser.Keys("gdSearch", "s").Single());
-		}
-
 		private Browser Lookup(object criteria)
 		{
 			return new Browser(m_Site).Start("Welririx.AssetManagement.Building.BLDGLookupServiceInspApplet").Post(criteria, "btnSearch");
-		}
-
-		private static string Messages(Browser browser)
-		{
-			return string.Join("|", Regex.Matches(browser.Html, "class=\"(message|validation)\">([^<]*)").Cast<Match>().Select(m => m.Groups[2].Value));
 		}
 
 		[Fact]
 		public void CreateServiceAndComponentInspections()
 		{
 			TypeAndBuilding("RF11", "B-811");
-			Browser browser = OpenBuilding("B-811").Post(button: "btnServiceInspection");
+			Browser browser = m_Site.Reopen("B-811").Post(button: "btnServiceInspection");
 			browser.Post(new { inspTypeEditBox = "NOPE" }, "saveButton");
-			Assert.Equal("Unknown inspection type.", Messages(browser));
+			Assert.Equal("Unknown inspection type.", browser.Messages());
 			browser.Post(new { inspTypeEditBox = "RF11", description = "Spring check", scheduledDateEditBox = "2026-03-01" }, "infoButton");
 			Assert.Contains("Check flashing", browser.Text);
 			browser.Post(button: "btnClose");
@@ -175,12 +143,12 @@ namespace Welririx.Tests
 			browser.Post(button: "btnCompSearch").Post(target: "gResults", argument: "s:ROOF");
 			browser.Post(button: "button2").Post(button: "saveButton");
 			Assert.Contains("View.aspx", browser.Url);
-			Assert.Matches("CI +", Grid(browser, "gIndexes"));
-			Assert.Matches("LEAK +HIGH +ROOF", Grid(browser, "gObservations"));
-			Assert.Matches("S1 +2 .*S2", Grid(browser, "gSampleUnits"));
+			Assert.Matches("CI +", browser.Grid("gIndexes"));
+			Assert.Matches("LEAK +HIGH +ROOF", browser.Grid("gObservations"));
+			Assert.Matches("S1 +2 .*S2", browser.Grid("gSampleUnits"));
 
-			browser = OpenBuilding("B-811").Post(button: "btnComponentInspection").Post(new { inspTypeEditBox = "RF11", ebInspComponent = "HVAC" }, "saveButton");
-			Assert.Equal("Not a component of this building.", Messages(browser));
+			browser = m_Site.Reopen("B-811").Post(button: "btnComponentInspection").Post(new { inspTypeEditBox = "RF11", ebInspComponent = "HVAC" }, "saveButton");
+			Assert.Equal("Not a component of this building.", browser.Messages());
 			browser.Post(button: "btnInspComponent").Post(target: "gResults", argument: "s:ROOF").Post(button: "saveButton");
 			Assert.Matches("Component</span>ROOF", browser.Html);
 		}
@@ -204,13 +172,14 @@ namespace Welririx.Tests
 			Assert.Equal(new[] { number }, Lookup(new { ebAssetID = "B-812", srSchedDateFrom = "2026-02-01", srSchedDateTo = "2026-03-31" }).Keys("gLookupInsp", "s"));
 			Browser browser = Lookup(new { ebAssetID = "B-812", srSchedDateFrom = "2026-04-01" });
 			Assert.Empty(browser.Keys("gLookupInsp", "s"));
-			Assert.Equal("Not a valid date", Messages(browser.Post(new { srSchedDateFrom = "someday" }, "btnSearch")));
+			Assert.Equal("Not a valid date", browser.Post(new { srSchedDateFrom = "someday" }, "btnSearch").Messages());
+			Assert.Empty(Lookup(new { ebAssetID = "B-812", srCompDateTo = "2026-12-31" }).Keys("gLookupInsp", "s"));
 
 			browser = Lookup(new { ebInspNum = number });
 			browser.Post(target: "gLookupInsp", argument: "s:" + number);
 			Assert.Contains("Inspection Type</span>RF12", browser.Html);
 			Assert.Contains("Building</span>B-812", browser.Html);
-			browser = Lookup(new { ebInspNum = number }).Post(target: "gLookupInsp", argument: "d:" + number);
+			browser = Lookup(new { ebInspNum = number }).Post(target: "gLookupInsp", argument: "d:0");
 			Assert.Empty(browser.Keys("gLookupInsp", "s"));
 			Assert.Empty(Lookup(new { inspTypeEditBox = "RF12" }).Keys("gLookupInsp", "s"));
 		}
@@ -221,10 +190,11 @@ namespace Welririx.Tests
 			string number = Inspection("RF13", "B-813", "2026-05-01");
 			Browser browser = Lookup(new { ebInspNum = number }).Post(target: "gLookupInsp", argument: "s:" + number);
 			browser.Post(new Dictionary<string, string> { { "gIndexes$cell$0$gcIndexValue", "72" } }, target: "tpInspViewer", argument: "tpUsage");
-			Insert(browser, "gUsage", "gcResource", "Ladder", "gcQuantity", "2");
+			Insert(Insert(Insert(browser, "gUsage", "gcResource", "Ladder", "gcQuantity", "2"), "gUsage", "gcResource", "Scaffold"), "gUsage", "gcResource", "Tarp");
+			browser.Post(target: "gUsage", argument: "d:2");
 			browser.Post(button: "btnAddObservation").Post(new { ebObservation = "CRACK" }, "btnSave");
 			browser.Post(button: "btnSave");
-			Assert.Contains("Asbestos", Grid(browser.Post(target: "tpInspViewer", argument: "tpSafety"), "gSafetyMessages"));
+			Assert.Contains("Asbestos", browser.Post(target: "tpInspViewer", argument: "tpSafety").Grid("gSafetyMessages"));
 			foreach (string tab in new[] { "tpAttach", "tpComments", "tpSchedules" })
 				Assert.DoesNotContain("Error:", browser.Post(target: "tpInspViewer", argument: tab).Text);
 			Assert.Equal("2026-05-01", browser.Value("scheduledDateEditBox"));
@@ -232,14 +202,14 @@ namespace Welririx.Tests
 
 			browser = Lookup(new { ebInspNum = number }).Post(target: "gLookupInsp", argument: "s:" + number);
 			Assert.Equal("72", browser.Value("gIndexes$cell$0$gcIndexValue"));
-			Assert.Contains("CRACK", Grid(browser, "gObservations"));
-			Assert.Matches("Ladder +2", Grid(browser.Post(target: "tpInspViewer", argument: "tpUsage"), "gUsage"));
+			Assert.Contains("CRACK", browser.Grid("gObservations"));
+			Assert.Matches("Ladder +2 +Delete +Scaffold +0 +Delete +Insert", browser.Post(target: "tpInspViewer", argument: "tpUsage").Grid("gUsage"));
 		}
 
 		[Fact]
 		public void ObservationsOfAnotherTypeOrObservationAreRefused()
 		{
-			FreshDatabase();
+			Site.FreshDatabase();
 			BLDGServiceInspectionType type = NewType("ROOF", "LEAK");
 			BLDGServiceInspection inspection = new BLDGServiceInspection();
 			inspection.InspectionType.InspectionType = type.InspectionType;

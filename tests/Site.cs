@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Welririx.Core.Data;
 using Xunit;
 
 namespace Welririx.Tests
@@ -51,6 +52,20 @@ namespace Welririx.Tests
 		{
 			Process.Start("kill", "-TERM -- -" + m_Process.Id).WaitForExit();
 			File.Delete(DatabasePath);
+		}
+
+		// the tests' own database in place of the site's
+		public static void FreshDatabase()
+		{
+			Database.FilePath = Path.Combine(Path.GetTempPath(), "welririx-rules-" + Guid.NewGuid().ToString("N") + ".db");
+			Database.SchemaPath = Path.Combine(Root, "web", "App_Data", "schema.sql");
+		}
+
+		// a saved building's InfoViewer, opened through the lookup
+		public Browser Reopen(string id)
+		{
+			Browser browser = new Browser(this).Start("Welririx.AssetManagement.Building.LookupBuildingAsset").Post(new { EBBuildingID = id }, "btnSearch");
+			return browser.Post(target: "gdSearch", argument: "s:" + browser.Keys("gdSearch", "s")[0]);
 		}
 
 		private static string FindRoot()
@@ -172,6 +187,18 @@ namespace Welririx.Tests
 		{
 			Dictionary<string, string> fields = Fields();
 			return fields[Name(fields.Keys, id)];
+		}
+
+		// a grid's text, without its tags
+		public string Grid(string grid)
+		{
+			return Regex.Replace(Regex.Match(Html, "id=\"[^\"]*" + grid + "\">.*?</table>", RegexOptions.Singleline).Value, "<[^>]+>", " ");
+		}
+
+		// the page's messages and validation messages
+		public string Messages()
+		{
+			return string.Join("|", Regex.Matches(Html, "class=\"(message|validation)\">([^<]*)").Cast<Match>().Select(m => m.Groups[2].Value));
 		}
 
 		public string Text

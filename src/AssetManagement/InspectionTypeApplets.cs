@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
@@ -55,14 +56,7 @@ namespace Welririx.AssetManagement
 		public Result OnDeleteRecord()
 		{
 			GridState state = (GridState)GetControlValue(VContext.SourceID);
-			foreach (IComponent item in state.Collection)
-			{
-				if (Converter.CastToString(Component.ReadPath(item, state.Column(state.KeyColumn).Bind)) == Converter.CastToString(state.DeletedKeys[0]))
-				{
-					state.Collection.Remove(item);
-					break;
-				}
-			}
+			state.Collection.Remove((IComponent)state.Collection.Cast<object>().ElementAt(state.DeletedIndex));
 			return state.Refresh(false);
 		}
 
@@ -128,7 +122,7 @@ namespace Welririx.AssetManagement
 		public Result OnSelectType()
 		{
 			Selected("ServiceInspType").KeyValue = Converter.CastToInt(((GridState)GetControlValue(VContext.SourceID)).SelectedKey);
-			Selected("ServInspTypeObs").KeyValue = 1;
+			ClearObservation();
 			return OnChildClose();
 		}
 
@@ -157,10 +151,16 @@ namespace Welririx.AssetManagement
 			Result result = ((IComponent)CompList.GetByID("InspTypes")).Load();
 			if (Selected("ServiceInspType").KeyValue > 1)
 				Selected("ServiceInspType").LoadByKey();
-			if (Selected("ServInspTypeObs").KeyValue > 1)
-				Selected("ServInspTypeObs").LoadByKey();
+			if (Selected("ServInspTypeObs").KeyValue > 1 && Selected("ServInspTypeObs").LoadByKey().IsNoDataFound)
+				ClearObservation();
 			UpdateGridStates();
 			return result;
+		}
+
+		// no observation selected: the record shown is a new one
+		private void ClearObservation()
+		{
+			Selected("ServInspTypeObs").CopyFrom((IBusinessComponent)Activator.CreateInstance(Selected("ServInspTypeObs").GetType()));
 		}
 	}
 

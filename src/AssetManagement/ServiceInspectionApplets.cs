@@ -350,7 +350,7 @@ namespace Welririx.AssetManagement
 		private bool InRange(DateTime date, string range)
 		{
 			string from = Criterion(range + "From"), to = Criterion(range + "To");
-			return (from == "" || date >= (DateTime)Converter.ChangeType(from, typeof(DateTime))) && (to == "" || date <= (DateTime)Converter.ChangeType(to, typeof(DateTime)));
+			return from + to == "" || date != DateTime.MinValue && (from == "" || date >= (DateTime)Converter.ChangeType(from, typeof(DateTime))) && (to == "" || date <= (DateTime)Converter.ChangeType(to, typeof(DateTime)));
 		}
 
 		public Result OnOpenInspection()

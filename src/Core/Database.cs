@@ -69,6 +69,8 @@ namespace Welririx.Core.Data
 				{
 					object[] values = new object[reader.FieldCount];
 					reader.GetValues(values);
+					for (int i = 0; i < values.Length; i++)
+						values[i] = values[i] is float ? reader.GetDouble(i) : values[i];
 					table.Rows.Add(values);
 				}
 			}

@@ -33,6 +33,7 @@ namespace Welririx.UI.Web.Controls
 		public ArrayList Rows = new ArrayList();
 		public ArrayList SelectedRows = new ArrayList();
 		public ArrayList DeletedKeys = new ArrayList();
+		public int DeletedIndex;
 		public object SelectedKey;
 
 		public GridState(ChildVisualApplet applet)
@@ -242,7 +243,7 @@ namespace Welririx.UI.Web.Controls
 					string text = HttpUtility.HtmlEncode(Converter.CastToString(cell.Value));
 					writer.Write(cell.Column.Hidden ? "" : "<td>" + (cell.Column.Editable ? "<input type=\"text\" name=\"" + UniqueID + "$cell$" + state.Rows.IndexOf(row) + "$" + cell.Column.ID + "\" value=\"" + text + "\" />" : text) + "</td>");
 				}
-				writer.Write("<td>" + (UpdateRule != "" ? Link(UpdateText, "u:" + key) : "") + (SelectRule != "" && !MultiSelect ? Link("Select", "s:" + key) : "") + (DeleteRule != "" ? Link("Delete", "d:" + key) : "") + "</td></tr>");
+				writer.Write("<td>" + (UpdateRule != "" ? Link(UpdateText, "u:" + key) : "") + (SelectRule != "" && !MultiSelect ? Link("Select", "s:" + key) : "") + (DeleteRule != "" ? Link("Delete", "d:" + state.Rows.IndexOf(row)) : "") + "</td></tr>");
 			}
 			if (Insert)
 			{
@@ -271,8 +272,9 @@ namespace Welririx.UI.Web.Controls
 					args = new object[] { row == null ? key : row.Key };
 					break;
 				case "d":
-					state.DeletedKeys = new ArrayList { row == null ? key : row.Key };
-					state.Rows.Remove(row);
+					state.DeletedIndex = int.Parse(key);
+					state.DeletedKeys = new ArrayList { ((GridState.GridRow)state.Rows[state.DeletedIndex]).Key };
+					state.Rows.RemoveAt(state.DeletedIndex);
 					rule = DeleteRule;
 					break;
 				case "s":

@@ -91,6 +91,8 @@ namespace Welririx.UI.Web.Controls
 				Form.Controls.AddAt(0, new Button { ID = "btnBoxCancel", Text = "Cancel", Rule = "MessageBox", Argument = "Cancel" });
 				Form.Controls.AddAt(0, new Button { ID = "btnBoxOk", Text = "OK", Rule = "MessageBox", Argument = "Ok" });
 			}
+			else if (Applet.MessageBoxDelegate == null && Find(this, "btnBoxOk") != null)
+				Find(this, "btnBoxOk").Visible = Find(this, "btnBoxCancel").Visible = false;
 		}
 
 		protected override void OnLoad(EventArgs e)
