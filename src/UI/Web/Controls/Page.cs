@@ -86,13 +86,14 @@ namespace Welririx.UI.Web.Controls
 		// OK and Cancel for a message box that waits for an answer
 		private void AddMessageBox()
 		{
-			if (Applet.MessageBoxDelegate != null && Find(this, "btnBoxOk") == null)
+			Control ok = Find(this, "btnBoxOk");
+			if (Applet.MessageBoxDelegate != null && ok == null)
 			{
 				Form.Controls.AddAt(0, new Button { ID = "btnBoxCancel", Text = "Cancel", Rule = "MessageBox", Argument = "Cancel" });
 				Form.Controls.AddAt(0, new Button { ID = "btnBoxOk", Text = "OK", Rule = "MessageBox", Argument = "Ok" });
 			}
-			else if (Applet.MessageBoxDelegate == null && Find(this, "btnBoxOk") != null)
-				Find(this, "btnBoxOk").Visible = Find(this, "btnBoxCancel").Visible = false;
+			else if (ok != null)
+				ok.Visible = Find(this, "btnBoxCancel").Visible = Applet.MessageBoxDelegate != null;
 		}
 
 		protected override void OnLoad(EventArgs e)
