@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Welririx.Core.Data;
@@ -258,6 +259,8 @@ namespace Welririx.Tests
 		public void CreateBuildingWithItsFloorsRoomsAddressesAssetsAndComponents()
 		{
 			CreateBuilding("B-610", "Kiosk");
+			CreateBuilding("B-611", "Hut");
+			CreateBuilding("B-612", "Tent");
 			Browser browser = StartWizard("B-600").Post(button: "btnPrevious");
 			Assert.Equal("B-600", browser.Value("EBUnitID"));
 			browser.Post(button: "btnNext");
@@ -277,6 +280,11 @@ namespace Welririx.Tests
 			browser.Post(browser.Checked("gAssets", Stored("asset_key", "B-610").ToString()), target: "gAssets", argument: "m");
 			browser.Post(new { ebFloor = "F1", ebRoom = "R1" }, "button1");
 			Assert.Contains("B-610", browser.Grid("gBldgAssocAssets"));
+			// Finish sites them in the order of the applet's Hashtable: the first of the two read goes to F1/R1, the other nowhere
+			int kiosk = (int)(long)Stored("asset_key", "B-610"), hut = (int)(long)Stored("asset_key", "B-611"), tent = (int)(long)Stored("asset_key", "B-612");
+			int sited = new Hashtable { { kiosk, 0 }, { hut, 0 }, { tent, 0 } }.Keys.Cast<int>().First(key => key != kiosk);
+			foreach (int key in new[] { hut, tent })
+				browser.Post(target: "gBldgAssocAssets", argument: "a").Post(browser.Checked("gAssets", key.ToString()), target: "gAssets", argument: "m").Post(key == sited ? new { ebFloor = "F1", ebRoom = "R1" } : new { ebFloor = "", ebRoom = "" }, "button1");
 			browser.Post(new Dictionary<string, string> { { "gdComponents$new$gcComponentType", "ROOF" } }, target: "gdComponents", argument: "i");
 
 			browser.Post(button: "btnFinish").Post(button: "btnOpen");
@@ -287,6 +295,7 @@ namespace Welririx.Tests
 			Assert.Contains("5 Wizard Way", Tab(browser, "tpAddresses").Text);
 			Assert.Contains("ROOF", Tab(browser, "tpComponents").Text);
 			Assert.Matches("B-610 +Kiosk +F1 +R1", Tab(browser, "tpAssocAsset").Text);
+			Assert.Equal(2, Regex.Matches(browser.Grid("gAssocAssets"), "F1 +R1").Count);
 		}
 
 		[Fact]

@@ -51,6 +51,18 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
+		public void AttachmentsAreSavedAndListedForTheirOwnerOnly()
+		{
+			Building building = new Building { ID = "B-1" };
+			building.Add();
+			ComponentCollection attachments = Attachment.Of(building);
+			attachments.Add(new Attachment { FileName = "plan.txt" });
+			attachments.Update();
+			Assert.Equal("plan.txt", Attachment.Of(building).Cast<Attachment>().Single().FileName);
+			Assert.Empty(Attachment.Of(new Building { ID = "B-2" }));
+		}
+
+		[Fact]
 		public void OnlyTheOutermostCommitCommitsAndARollBackUndoesAll()
 		{
 			Building building = new Building { ID = "B-1" };

@@ -84,6 +84,8 @@ namespace Welririx.AssetManagement.Building
 						}
 					}
 				}
+				else
+					myResult = new Result(30137, ResultSeverity.Error, "No building to add the floor to");
 
 			}
 

@@ -83,7 +83,7 @@ namespace Welririx.AssetManagement.Building
 						IBuildingRoom newroom = (IBuildingRoom)this.NewComponent("Welririx.AssetManagement.Building.BuildingRoom");
 						newroom.CopyFrom(room);
 						newroom.Floor.FloorID = room.Floor.FloorID;
-						myResult = building.Asset.BuildingRooms.Add(newroom);
+						myResult += building.Asset.BuildingRooms.Add(newroom);
 					}
 				}
 
@@ -98,7 +98,7 @@ namespace Welririx.AssetManagement.Building
 				{
 					IBuildingFloor newfloor = (IBuildingFloor)this.NewComponent("Welririx.AssetManagement.Building.BuildingFloor");
 					newfloor.CopyFrom(floor);
-					myResult = building.Asset.BuildingFloors.Add(newfloor);
+					myResult += building.Asset.BuildingFloors.Add(newfloor);
 				}
 			}
 			myResult += base.InitialLoad();
@@ -150,7 +150,7 @@ namespace Welririx.AssetManagement.Building
 
 			IBuilding building = (IBuilding)this.CompList.GetByID("Building");
 
-			if( building != null )
+			if( building != null && strFloorID != null )
 			{
 				building.BuildingFloor.FloorID = strFloorID;
 			}
@@ -285,10 +285,17 @@ namespace Welririx.AssetManagement.Building
 							break;
 						}
 					}
+
+					if (!blnFloorFound)
+					{
+						string strFloorNotValid = "";
+						myResult += this.LoadLocalString(ref strFloorNotValid, "InvalidFloor");
+						base.OpenMessageBox(strFloorNotValid);
+					}
 				}
 				else
 				{
-					// if no Room or Floor entered OR not found then can exit
+					// if no Room or Floor entered then can exit
 					blnAllowClose = true;
 				}
 

@@ -26,7 +26,7 @@ namespace Welririx.AssetManagement.Building
 			{
 				((IBuildingFloorBase)floor).FloorDetailKey = ((int)FloorKey);
 				myResult = floor.LoadByKey();
-				if (!myResult.IsNoDataFound)
+				if (myResult.IsSuccess && !myResult.IsNoDataFound)
 				{
 					myResult = this.OpenModalWindow(@PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
 				}

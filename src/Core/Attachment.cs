@@ -19,7 +19,8 @@ namespace Welririx.Core.Business
 			ComponentCollection attachments = new ComponentCollection(typeof(Attachment));
 			attachments.SetProperty("OwnerTable", MapOf(owner.GetType()).Table);
 			attachments.SetProperty("OwnerKey", owner.KeyValue);
-			attachments.Load();
+			if (owner.KeyValue > 1)
+				attachments.Load();
 			return attachments;
 		}
 	}

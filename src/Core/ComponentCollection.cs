@@ -145,7 +145,7 @@ namespace Welririx.Core.Business
 			{
 				foreach (DictionaryEntry filter in item.KeyValue > 1 ? new Hashtable() : m_Filters)
 				{
-					if (!(filter.Value is string))
+					if (!(filter.Value is string && ((string)filter.Value).EndsWith("%")))
 						item.SetProperty((string)filter.Key, filter.Value);
 				}
 				result += item.KeyValue > 1 ? item.Update() : item.Add();

@@ -955,7 +955,7 @@ namespace Welririx.AssetManagement.Building
 							assetType.SetProperty("AssetKey", asset.AssetKey);
 							assetType.LoadByKey();
 							// update existing asset component
-							result = UpdateAssetWithSite(assetType, moniker.AssetKey, 
+							result += UpdateAssetWithSite(assetType, moniker.AssetKey, 
                 				moniker.BuildingFloor.FloorDetailKey,
 				                moniker.BuildingRoom.RoomDetailKey);
 						}

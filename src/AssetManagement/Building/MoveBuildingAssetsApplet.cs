@@ -299,8 +299,9 @@ namespace Welririx.AssetManagement.Building
 						{
 							int assetKey = Converter.CastToInt(row.Cells.GetByInternalColumnID("AssetKey").Value);
 							asset.AssetKey = assetKey;
-							result = asset.LoadByKey();
-							if(result.IsSuccess && !result.IsNoDataFound)
+							Result loaded = asset.LoadByKey();
+							result += loaded;
+							if(loaded.IsSuccess && !loaded.IsNoDataFound)
 							{
 								IComponent comp = asset.Detail;
 								comp.SetProperty("BuildingFloor.FloorDetailKey",m_ToFloorKey);

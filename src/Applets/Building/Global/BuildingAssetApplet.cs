@@ -112,7 +112,7 @@ namespace Welririx.AssetManagement.Building
 				result+=copiedAddress.CopyFrom(address,false);
 				result+=oDestAsset.AssetAddresses.Add(copiedAddress);
 			}
-			result = base.DuplicateCollections(oDestAsset, oSrcAsset);
+			result += base.DuplicateCollections(oDestAsset, oSrcAsset);
 
 			return result;
 		}
@@ -291,6 +291,7 @@ namespace Welririx.AssetManagement.Building
 			}
 			catch(System.Exception exception)
 			{
+				((IBuilding)CompList.GetByID(m_ASSET)).RollBackTransaction("AddNewBuilding");
 				OpenErrorBox(exception);
 			}
 
@@ -946,6 +947,7 @@ namespace Welririx.AssetManagement.Building
                             {
                                 asset.SetProperty("AssetKey", ((AssocAsset)enumer.Value).Key);
                                 asset.LoadByKey();
+                                bldgfloorkey = bldgroomkey = 1;
 
 								foreach (IBuildingFloor fl in bldg.Asset.BuildingFloors)
                                 {

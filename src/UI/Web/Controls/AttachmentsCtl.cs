@@ -45,8 +45,7 @@ namespace Welririx.UI.Web.Controls
 			HttpPostedFile file = Page.Request.Files[UniqueID + "$file"];
 			if (file != null && file.ContentLength > 0)
 			{
-				byte[] content = new byte[file.ContentLength];
-				file.InputStream.Read(content, 0, content.Length);
+				byte[] content = new BinaryReader(file.InputStream).ReadBytes(file.ContentLength);
 				new Attachment { OwnerTable = Component.MapOf(Owner.GetType()).Table, OwnerKey = Owner.KeyValue, FileName = Path.GetFileName(file.FileName), Content = content }.Add();
 			}
 		}

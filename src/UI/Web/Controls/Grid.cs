@@ -222,9 +222,10 @@ namespace Welririx.UI.Web.Controls
 			Page.ClientScript.GetPostBackEventReference(this, "");
 		}
 
+		// the argument goes into a script string: its backslashes and apostrophes are escaped
 		private string Link(string text, string argument)
 		{
-			return "<a href=\"" + HttpUtility.HtmlAttributeEncode(Page.ClientScript.GetPostBackClientHyperlink(this, argument)) + "\">" + text + "</a> ";
+			return "<a href=\"" + HttpUtility.HtmlAttributeEncode(Page.ClientScript.GetPostBackClientHyperlink(this, argument.Replace("\\", "\\\\").Replace("'", "\\'"))) + "\">" + text + "</a> ";
 		}
 
 		protected override void Render(HtmlTextWriter writer)
@@ -236,8 +237,8 @@ namespace Welririx.UI.Web.Controls
 			writer.Write("<th></th></tr>");
 			foreach (GridState.GridRow row in state.Rows)
 			{
-				string key = HttpUtility.HtmlAttributeEncode(Converter.CastToString(row.Key));
-				writer.Write("<tr>" + (MultiSelect ? "<td><input type=\"checkbox\" name=\"" + UniqueID + "$sel\" value=\"" + key + "\" /></td>" : ""));
+				string key = Converter.CastToString(row.Key);
+				writer.Write("<tr>" + (MultiSelect ? "<td><input type=\"checkbox\" name=\"" + UniqueID + "$sel\" value=\"" + HttpUtility.HtmlAttributeEncode(key) + "\" /></td>" : ""));
 				foreach (GridState.GridCell cell in row.Cells)
 				{
 					string text = HttpUtility.HtmlEncode(Converter.CastToString(cell.Value));
@@ -293,20 +294,23 @@ namespace Welririx.UI.Web.Controls
 				((Page)Page).RaiseRule(rule, ID, args);
 		}
 
-		// the posted cells of editable columns into the bound items
+		// the posted cells of editable columns into the bound items, whose rows are then read again
 		private void TakeEdits(GridState state)
 		{
 			int index = 0;
+			bool posted = false;
 			foreach (object item in (IEnumerable)state.Collection ?? new object[0])
 			{
 				foreach (GridColumn column in Columns)
 				{
 					string text = Page.Request.Form[UniqueID + "$cell$" + index + "$" + column.ID];
 					if (text != null)
-						Write(item, column, text);
+						posted |= Write(item, column, text);
 				}
 				index++;
 			}
+			if (posted)
+				state.Refresh(false);
 		}
 
 		// a cell's text into an item; a text that does not convert is refused
