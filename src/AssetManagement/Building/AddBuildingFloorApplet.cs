@@ -45,11 +45,11 @@ namespace Welririx.AssetManagement.Building
 					IBuildingFloorCollection col = (IBuildingFloorCollection)this.NewComponent("Welririx.AssetManagement.Building.BuildingFloorCollection");
 					if (col != null)
 					{
-						((IBuildingFloorCollectionBase)col).Building = intBuildingkey;
+						col.Building = intBuildingkey;
 						col.Load();
 						foreach (IBuildingFloor fl in col)
 						{
-							if (((IBuildingFloorBase)fl).FloorID == ((IBuildingFloorBase)floor).FloorID)
+							if (fl.FloorID == floor.FloorID)
 							{
 								FloorPass = false;
 								base.SetValidationMessage ("ebFloorID","Duplicate Floor ID found");
@@ -62,8 +62,8 @@ namespace Welririx.AssetManagement.Building
 					if (FloorPass) 
 					{
 						// set apppropriate default if not supplied
-						((IBuildingFloorBase)floor).Building.AssetKey = intBuildingkey;
-						((IBuildingFloorBase)floor).Position = 1;
+						floor.Building.AssetKey = intBuildingkey;
+						floor.Position = 1;
 
 						// start add transaction
 						myResult = floor.BeginTransaction("AddFloor");

@@ -34,7 +34,7 @@ namespace Welririx.AssetManagement.Building
 				{
 					foreach (IBuildingFloor fl in collection)
 					{
-						if (((IBuildingFloorBase)fl).FloorID == ((IBuildingFloorBase)floor).FloorID)
+						if (fl.FloorID == floor.FloorID)
 						{
 							FloorPass = false;
 							base.SetValidationMessage ("ebFloorID","Duplicate Floor ID found");
@@ -45,7 +45,7 @@ namespace Welririx.AssetManagement.Building
 					//proceed if Floor ok
 					if (FloorPass) 
 					{
-						((IBuildingFloorBase)floor).Position = 1;
+						floor.Position = 1;
 						myResult = collection.Add(floor);
 
 						myResult += this.CloseModalView();

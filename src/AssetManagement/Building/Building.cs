@@ -22,7 +22,7 @@ namespace Welririx.AssetManagement.Building
 	}
 
 	[Table("bldg_floor", "floor_key", "building_key", "floor_id")]
-	public class BuildingFloor : Component, IBuildingFloor, IBuildingFloorBase
+	public class BuildingFloor : Component, IBuildingFloor
 	{
 		private Building m_Building;
 		private CodeValue m_AreaUnit = new CodeValue(), m_BuildingUse = new CodeValue(), m_ConstructionType = new CodeValue();

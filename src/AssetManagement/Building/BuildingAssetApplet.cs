@@ -89,7 +89,7 @@ namespace Welririx.AssetManagement.Building
 			foreach (IBLDGLinkComponent component in oSrcAsset.BLDGLinkComponents)
 			{
 				IBLDGLinkComponent copiedComp= (IBLDGLinkComponent)NewComponent("Welririx.AssetManagement.Building.BLDGLinkComponent");
-				copiedComp.ComponentType.Code=((IBLDGLinkComponentBase)component).ComponentType.Code;
+				copiedComp.ComponentType.Code=component.ComponentType.Code;
 				result+=oDestAsset.BLDGLinkComponents.Add(copiedComp);
 			}
 				

@@ -15,30 +15,19 @@ namespace Welririx.AssetManagement.Building
 		Result AddAsset();
 	}
 
-	public interface IBuildingFloorBase : IBusinessComponent
-	{
-		string FloorID { get; }
-		int FloorDetailKey { set; }
-		int Position { set; }
-		Building Building { get; }
-	}
-
 	public interface IBuildingFloor : IBusinessComponent
 	{
 		string FloorID { get; set; }
 		int FloorDetailKey { get; set; }
+		int Position { set; }
 		string Description { get; }
 		Building Building { get; }
 		Result DeleteFloor();
 	}
 
-	public interface IBuildingFloorCollectionBase
+	public interface IBuildingFloorCollection : IEnumerable
 	{
 		int Building { set; }
-	}
-
-	public interface IBuildingFloorCollection : IBuildingFloorCollectionBase, IEnumerable
-	{
 		Result Load();
 		Result Add(IComponent item);
 		Result Remove(IComponent item);
@@ -75,13 +64,9 @@ namespace Welririx.AssetManagement.Building
 		Result Load();
 	}
 
-	public interface IBLDGLinkComponentBase : IBusinessComponent
+	public interface IBLDGLinkComponent : IBusinessComponent
 	{
 		CodeValue ComponentType { get; }
-	}
-
-	public interface IBLDGLinkComponent : IBLDGLinkComponentBase
-	{
 		Asset Asset { get; set; }
 		Result DeleteLinkComponent();
 	}

@@ -24,7 +24,7 @@ namespace Welririx.AssetManagement.Building
 			IBuildingFloor floor = (IBuildingFloor)this.CompList.GetByID(m_FLOOR);
 			if(floor != null)
 			{
-				((IBuildingFloorBase)floor).FloorDetailKey = ((int)FloorKey);
+				floor.FloorDetailKey = (int)FloorKey;
 				myResult = floor.LoadByKey();
 				if (myResult.IsSuccess && !myResult.IsNoDataFound)
 				{

@@ -29,7 +29,7 @@ namespace Welririx.AssetManagement.Building
 			{
 				foreach (IBuildingFloor fl in collection)
 				{
-					if (((IBuildingFloorBase)fl).FloorID == FloorID.ToString())
+					if (fl.FloorID == FloorID.ToString())
 					{
 						floor.CopyFrom(fl);
 						break;
@@ -71,13 +71,13 @@ namespace Welririx.AssetManagement.Building
 					//move floor from collection and put new floor in
 					foreach (IBuildingFloor fl in collection)
 					{
-						if (((IBuildingFloorBase)fl).FloorID == strFloorID.ToString())
+						if (fl.FloorID == strFloorID.ToString())
 						{
 							myResult = collection.Remove(fl);
 							if (!myResult.IsSuccess) break;
 
 							// Move it to position one.
-							((IBuildingFloorBase)floor).Position = 1;
+							floor.Position = 1;
 
 							myResult = collection.Add(floor);
 							break;
