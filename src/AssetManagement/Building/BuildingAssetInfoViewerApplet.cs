@@ -94,9 +94,9 @@ namespace Welririx.AssetManagement.Building
 
 				//load the current asset
 				int iAssetKey = Converter.CastToInt(objKey);
-				IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-				(moniker as IBaseAsset).AssetKey = iAssetKey;
-				result = moniker.LoadByKey();
+				IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+				building.AssetKey = iAssetKey;
+				result = building.LoadByKey();
 
 				//open the infoviewer page
 				if (result.IsSuccess)
@@ -128,8 +128,8 @@ namespace Welririx.AssetManagement.Building
 			Result result = Result.Success;
 
 
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				//Loop through the Grid Controls and set
 				//the default value for insert conditions
@@ -143,7 +143,7 @@ namespace Welririx.AssetManagement.Building
 						{
 							if (gridCol.Bind == "Building.AssetKey")
 							{
-								gridCol.DefaultValue = moniker.AssetKey.ToString();
+								gridCol.DefaultValue = building.AssetKey.ToString();
 								break;
 							}
 						}
@@ -157,7 +157,7 @@ namespace Welririx.AssetManagement.Building
 						{
 							if (gridCol.Bind == "Building.AssetKey")
 							{
-								gridCol.DefaultValue = moniker.AssetKey.ToString();
+								gridCol.DefaultValue = building.AssetKey.ToString();
 								break;
 							}
 						}
@@ -182,7 +182,7 @@ namespace Welririx.AssetManagement.Building
 
 				m_AssetCode = 96;
 
-				result += InitialLoad(moniker.AssetKey, 96);
+				result += InitialLoad(building.AssetKey, m_AssetCode);
 			}
 			return result;
 		}
@@ -206,11 +206,11 @@ namespace Welririx.AssetManagement.Building
 			try
 			{
 
-				IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-				if (moniker != null)
+				IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+				if (building != null)
 				{
 					//check if asset ID Exists
-					if (IsDuplicateID(moniker))
+					if (IsDuplicateID(building))
 					{
 						result = Result.Success;
 
@@ -269,13 +269,13 @@ namespace Welririx.AssetManagement.Building
 					//if there is, we have to delete them from there also!
 					if (result.IsSuccess)
 					{
-						IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-						if (moniker != null)
+						IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+						if (building != null)
 						{
 							IBLDGLinkComponent link = (IBLDGLinkComponent)NewComponent("Welririx.AssetManagement.Building.BLDGLinkComponent", CurrentUser);
 							if (link != null)
 							{
-								link.Asset = moniker.Asset;
+								link.Asset = building.Asset;
 								link.ComponentType.Code = code.ToString();
 								result = link.Load();
 								
@@ -444,14 +444,14 @@ namespace Welririx.AssetManagement.Building
 		public Result RefreshAddressGrid()
 		{
 			Result result = Result.NoDataFound;
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				object stateObj = GetControlValue("gAddressesGrid");
 				if (stateObj is GridState)
 				{
 					(stateObj as GridState).Refresh(true);
-					moniker.LoadByKey();
+					building.LoadByKey();
 				}
 				else
 				{
@@ -464,7 +464,7 @@ namespace Welririx.AssetManagement.Building
 							{
 								GridState gridState = ide.Value as Welririx.UI.Web.Controls.GridState;
 								gridState.Refresh(true);
-								moniker.LoadByKey();
+								building.LoadByKey();
 							}
 						}
 					}
@@ -493,14 +493,14 @@ namespace Welririx.AssetManagement.Building
 			else
 				objReturn = null;
 
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				if (iAddressKey > 1)
 				{
 					bool bFoundMatch = false;
-					IAssetAddressCollection asssetAddrs = moniker.Asset.AssetAddresses;
-					foreach (IAssetAddress assetAddr in moniker.Asset.AssetAddresses)
+					IAssetAddressCollection assetAddrs = building.Asset.AssetAddresses;
+					foreach (IAssetAddress assetAddr in building.Asset.AssetAddresses)
 					{
 						if (assetAddr.Address.AddressKey == iAddressKey)
 						{
@@ -515,20 +515,20 @@ namespace Welririx.AssetManagement.Building
 						assetAddr.Address.LoadByKey();
 
 						//link associated asset component with main asset
-						asssetAddrs.Add(assetAddr);
+						assetAddrs.Add(assetAddr);
 
-						moniker.Asset.ProcessCollectionsRecursively = true;
-						result = moniker.Asset.BeginTransaction("AddAssetAddress");
-						result = moniker.Asset.Update();
+						building.Asset.ProcessCollectionsRecursively = true;
+						result = building.Asset.BeginTransaction("AddAssetAddress");
+						result = building.Asset.Update();
 
 						if (result.IsSuccess)
 						{
-							moniker.Asset.CommitTransaction("AddAssetAddress");
+							building.Asset.CommitTransaction("AddAssetAddress");
 							RefreshAddressGrid();
 						}
 						else
 						{
-							moniker.Asset.RollBackTransaction("AddAssetAddress");
+							building.Asset.RollBackTransaction("AddAssetAddress");
 						}
 					}
 				}
@@ -546,16 +546,16 @@ namespace Welririx.AssetManagement.Building
 				ArrayList alAssetAddrKeys = objAddrGridState.DeletedKeys;
 				if (alAssetAddrKeys.Count > 0)
 				{
-					IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-					if (moniker != null)
+					IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+					if (building != null)
 					{
 						//its a collection component to get a collection of addresses linked to this
 						//asset component
-						foreach (IAssetAddress assetAddr in moniker.Asset.AssetAddresses)
+						foreach (IAssetAddress assetAddr in building.Asset.AssetAddresses)
 						{
 							if (assetAddr.Address.AddressKey == (int)alAssetAddrKeys[0])
 							{
-								moniker.Asset.AssetAddresses.Remove(assetAddr);
+								building.Asset.AssetAddresses.Remove(assetAddr);
 
 								result = assetAddr.BeginTransaction("DeleteAddressLink");
 								result = assetAddr.Delete();
@@ -583,11 +583,11 @@ namespace Welririx.AssetManagement.Building
 		public Result OnFloorAdd()
 		{
 			Result result = Result.Success;
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				object[] arguments = new object[1];
-				arguments[0] = moniker.AssetKey;
+				arguments[0] = building.AssetKey;
 				result = CallChildApplet("Welririx.AssetManagement.Building.AddBuildingFloorApplet", new EventDelegate(OnFloorLoadGrid), arguments);
 			}
 			return result;
@@ -595,8 +595,8 @@ namespace Welririx.AssetManagement.Building
 		public Result OnFloorUpd(int FloorKey)
 		{
 			Result result = Result.Success;
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				object[] arguments = new object[1];
 				arguments[0] = FloorKey;
@@ -647,8 +647,8 @@ namespace Welririx.AssetManagement.Building
 			result = bldgfloor.DeleteFloor();
 			if (result.IsSuccess)
 			{
-				IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-				moniker.LoadByKey();
+				IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+				building.LoadByKey();
 			}
 			return result;
 		}
@@ -677,10 +677,10 @@ namespace Welririx.AssetManagement.Building
 			GridState objState = (GridState)GetControlValueContaining("gdFloor");
 			if (objState != null)
 			{
-				IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-				if (moniker != null)
+				IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+				if (building != null)
 				{
-					moniker.LoadByKey();
+					building.LoadByKey();
 					objState.Refresh(true);
 				}
 			}
@@ -693,11 +693,11 @@ namespace Welririx.AssetManagement.Building
 		public Result OnRoomAdd()
 		{
 			Result result = Result.Success;
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				object[] arguments = new object[1];
-				arguments[0] = moniker.AssetKey;
+				arguments[0] = building.AssetKey;
 				result = CallChildApplet("Welririx.AssetManagement.Building.AddBuildingRoomApplet", new EventDelegate(OnRoomLoadGrid), arguments);
 			}
 			return result;
@@ -705,11 +705,11 @@ namespace Welririx.AssetManagement.Building
 		public Result OnRoomUpd(int RoomKey)
 		{
 			Result result = Result.Success;
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				object[] arguments = new object[2];
-				arguments[0] = moniker.AssetKey;
+				arguments[0] = building.AssetKey;
 				arguments[1] = RoomKey;
 				result = CallChildApplet("Welririx.AssetManagement.Building.UpdateBuildingRoomApplet", new EventDelegate(OnRoomLoadGrid), arguments);
 			}
@@ -722,10 +722,10 @@ namespace Welririx.AssetManagement.Building
 			GridState objState = (GridState)GetControlValueContaining("gdRoom");
 			if (objState != null)
 			{
-				IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-				if (moniker != null)
+				IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+				if (building != null)
 				{
-					moniker.LoadByKey();
+					building.LoadByKey();
 					objState.Refresh(true);
 				}
 			}
@@ -740,14 +740,14 @@ namespace Welririx.AssetManagement.Building
 		public Result RefreshAssetGrid()
 		{
 			Result result = Result.NoDataFound;
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				object stateObj = FindGridState("gAssocAssets");
 				if (stateObj is GridState)
 				{
 					(stateObj as GridState).Refresh(true);
-					moniker.LoadByKey();
+					building.LoadByKey();
 				}
 				else
 				{
@@ -760,7 +760,7 @@ namespace Welririx.AssetManagement.Building
 							{
 								GridState gridState = ide.Value as Welririx.UI.Web.Controls.GridState;
 								gridState.Refresh(true);
-								moniker.LoadByKey();
+								building.LoadByKey();
 							}
 						}
 					}
@@ -793,9 +793,9 @@ namespace Welririx.AssetManagement.Building
 			{
 				SaveStateValue("SelectedKeysList", alSelectedAssetKeys);
 
-				IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
+				IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
 				//now have to call to choose floor and room
-				CallChildApplet("Welririx.AssetManagement.Building.BuildingFloorRoomSiteApplet", new EventDelegate(OnFloorSiteClose), moniker);
+				CallChildApplet("Welririx.AssetManagement.Building.BuildingFloorRoomSiteApplet", new EventDelegate(OnFloorSiteClose), building);
 			}
 
 			return result;
@@ -812,38 +812,37 @@ namespace Welririx.AssetManagement.Building
 					//keys[0] is a Building with Bldg key and floor, room populated
 					//need to pick those up and update the selected asset now!
 					//get the bldg this asset comes under
-					IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-					if (moniker != null)
+					IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+					if (building != null)
 					{
 						IBuilding newbuilding = (objReturn as IBuilding);
 						//floor and room key are normal 1 if no room or floor is selected
-						newbuilding.BuildingFloor.Building.AssetKey = moniker.AssetKey;
+						newbuilding.BuildingFloor.Building.AssetKey = building.AssetKey;
 						newbuilding.BuildingFloor.Load();
-						newbuilding.BuildingRoom.Building.AssetKey = moniker.AssetKey;
+						newbuilding.BuildingRoom.Building.AssetKey = building.AssetKey;
 						newbuilding.BuildingRoom.Load();
 
-						(moniker as IBuilding).BuildingRoom.CopyFrom(newbuilding.BuildingRoom);
+						building.BuildingRoom.CopyFrom(newbuilding.BuildingRoom);
 						// load the room too, otherwise only the Room object is assigned but not the Floor
-						(moniker as IBuilding).BuildingRoom.LoadByKey();
+						building.BuildingRoom.LoadByKey();
 				
 						//just in case
 						if (newbuilding.BuildingRoom.RoomDetailKey > 1)
 						{
-							(moniker as IBuilding).BuildingFloor.CopyFrom(newbuilding.BuildingRoom.Floor);
-							(moniker as IBuilding).BuildingFloor.LoadByKey();
+							building.BuildingFloor.CopyFrom(newbuilding.BuildingRoom.Floor);
+							building.BuildingFloor.LoadByKey();
 						}
 						else
 						{
-							(moniker as IBuilding).BuildingFloor.CopyFrom(newbuilding.BuildingFloor);
-							(moniker as IBuilding).BuildingFloor.LoadByKey();
+							building.BuildingFloor.CopyFrom(newbuilding.BuildingFloor);
+							building.BuildingFloor.LoadByKey();
 						}
 
 						result = OnSaveFloorRoom();
 						if (result.IsSuccess)
 						{
 							//bugfix for refresh lookup on floor and room
-							IBuilding moniker1 = (IBuilding)CompList.GetByID(m_ASSET);
-							moniker1.LoadByKey();
+							building.LoadByKey();
 
 							//and call refresh on the assoc asset grid state so it
 							//contains the updated list now!
@@ -883,26 +882,26 @@ namespace Welririx.AssetManagement.Building
 				ArrayList alAssocAssetKeys = objAssocGridState.DeletedKeys;
 				if (alAssocAssetKeys.Count > 0)
 				{
-					IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-					if (moniker != null)
+					IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+					if (building != null)
 					{
 						//its a collection component to get a collection of asset objects linked to this
 						//site asset
-						foreach (IAsset assocAsst in moniker.AssociatedAssets)
+						foreach (IAsset assocAsst in building.AssociatedAssets)
 						{
 							if (assocAsst.AssetKey == (int)alAssocAssetKeys[0])
 							{
-								string sAsset = BaseClassUtil.GetAssetMonikerFromTypeCode(assocAsst.AssetType.AssetType);
-								IComponent assetType = NewComponent(sAsset);
-								if (assetType != null)
+								string moniker = BaseClassUtil.GetAssetMonikerFromTypeCode(assocAsst.AssetType.AssetType);
+								IComponent detail = NewComponent(moniker);
+								if (detail != null)
 								{
-									assetType.SetProperty("AssetKey", assocAsst.AssetKey);
-									assetType.LoadByKey();
-									assetType.SetProperty("Site.AssetKey", 1);
-									assetType.SetProperty("BuildingFloor.FloorDetailKey", 1);
-									assetType.SetProperty("BuildingRoom.RoomDetailKey", 1);
+									detail.SetProperty("AssetKey", assocAsst.AssetKey);
+									detail.LoadByKey();
+									detail.SetProperty("Site.AssetKey", 1);
+									detail.SetProperty("BuildingFloor.FloorDetailKey", 1);
+									detail.SetProperty("BuildingRoom.RoomDetailKey", 1);
 
-									result += assetType.Update();
+									result += detail.Update();
 									break;
 								}
 							}
@@ -920,22 +919,19 @@ namespace Welririx.AssetManagement.Building
 
 			CurrentPage = @"BuildingAssetInfoViewer.aspx";
 			ArrayList alAssetKeys = (ArrayList)GetStateValue("SelectedKeysList");
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
-				int iAssetKey;
 				bool bFoundMatch;
 				IAsset asset;
-				string sAsset;
-				IComponent assetType;
+				string moniker;
+				IComponent detail;
 				foreach (int selectedAssetKey in alAssetKeys)
 				{
-					iAssetKey = selectedAssetKey;
 					bFoundMatch = false;
-					object assocAssets = moniker.AssociatedAssets;
-					foreach (IAsset assetAddr in moniker.AssociatedAssets)
+					foreach (IAsset assocAsset in building.AssociatedAssets)
 					{
-						if (assetAddr.AssetKey == iAssetKey)
+						if (assocAsset.AssetKey == selectedAssetKey)
 						{
 							bFoundMatch = true;
 							break;
@@ -945,19 +941,19 @@ namespace Welririx.AssetManagement.Building
 					{
 						//need to add link from chosen grid value
 						asset = (IAsset)NewComponent("Welririx.AssetManagement.Asset");
-						asset.AssetKey = iAssetKey;
+						asset.AssetKey = selectedAssetKey;
 						asset.LoadByKey();
 
-						sAsset = BaseClassUtil.GetAssetMonikerFromTypeCode(asset.AssetType.AssetType);
-						assetType = NewComponent(sAsset);
-						if (assetType != null)
+						moniker = BaseClassUtil.GetAssetMonikerFromTypeCode(asset.AssetType.AssetType);
+						detail = NewComponent(moniker);
+						if (detail != null)
 						{
-							assetType.SetProperty("AssetKey", asset.AssetKey);
-							assetType.LoadByKey();
+							detail.SetProperty("AssetKey", asset.AssetKey);
+							detail.LoadByKey();
 							// update existing asset component
-							result += UpdateAssetWithSite(assetType, moniker.AssetKey, 
-                				moniker.BuildingFloor.FloorDetailKey,
-				                moniker.BuildingRoom.RoomDetailKey);
+							result += UpdateAssetWithSite(detail, building.AssetKey, 
+                				building.BuildingFloor.FloorDetailKey,
+				                building.BuildingRoom.RoomDetailKey);
 						}
 					}
 				}
@@ -1002,11 +998,11 @@ namespace Welririx.AssetManagement.Building
 		public Result OnMoveAssets()
 		{
 			Result result = Result.Success;
-			IBuilding moniker = (IBuilding)CompList.GetByID(m_ASSET);
-			if (moniker != null)
+			IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+			if (building != null)
 			{
 				object[] arguments = new object[1];
-				arguments[0] = moniker.AssetKey;
+				arguments[0] = building.AssetKey;
 				result += CallChildApplet("Welririx.AssetManagement.Building.MoveBuildingAssetsApplet", null, arguments);
 			}
 
