@@ -63,7 +63,7 @@ namespace Welririx.AssetManagement.Building
         {
             get
             {
-                return (System.Collections.ArrayList) GetStateValue("BldgRoomList"); 
+                return GetStateValue("BldgRoomList");
             }
         }
         #endregion
@@ -415,7 +415,7 @@ namespace Welririx.AssetManagement.Building
         public Result DeleteAddressLinkRule()
         {
             Result res = Result.NoDataFound;
-            object sender = GetControlValue((string)VContext.SourceID);
+            object sender = GetControlValue(VContext.SourceID);
 
             if (sender is GridState)
             {
@@ -455,7 +455,7 @@ namespace Welririx.AssetManagement.Building
 				else
 				{
 					// loop through all grids!
-					System.Collections.IDictionaryEnumerator enumer = (System.Collections.IDictionaryEnumerator) VContext.ControlValues.GetEnumerator();
+					System.Collections.IDictionaryEnumerator enumer = VContext.ControlValues.GetEnumerator();
 					if (enumer!=null&&genl!=null)
 					{
 						while (enumer.MoveNext())
@@ -513,8 +513,7 @@ namespace Welririx.AssetManagement.Building
                             }
                         }
                         {
-                            ArrayList rooms = new ArrayList();
-                            rooms = (ArrayList)m_BldgRoomList.Clone();
+                            ArrayList rooms = (ArrayList)m_BldgRoomList.Clone();
                             foreach (IBuildingRoom room in rooms)
                             {
                                 if (room.Floor.FloorID == DeletedKeys[0].ToString())
@@ -565,12 +564,11 @@ namespace Welririx.AssetManagement.Building
         public Result OnBldgRoomDel()
         {
             Result result = Result.Success;
-            GridState gState = (GridState)FindGridState("gdRoom");
+            GridState gState = FindGridState("gdRoom");
 
             if (gState != null && gState.DeletedKeys != null)
             {
-                string tmpDeletedKey = null;
-                tmpDeletedKey = (string)gState.DeletedKeys[0];
+                string tmpDeletedKey = (string)gState.DeletedKeys[0];
 
                 if ((m_BldgRoomList != null) && (m_BldgRoomList.Count > 0))
                 {
@@ -764,20 +762,20 @@ namespace Welririx.AssetManagement.Building
 			Result result = Result.Success;
 
 			object key;
-			int[] addrkey =null;
+			int[] assetKeys =null;
 			if (keys!=null&&keys.Length>0)
 			{
 				key = keys[0];
 				if (key is GridState)
 				{
-					addrkey = GetSelectedKeys((GridState)key); 
+					assetKeys = GetSelectedKeys((GridState)key); 
 				}
 				else if (key is System.Int32)
 				{
 					if ((int) key > 1)
 					{
-						addrkey = new int[1];
-						addrkey[0] = (int)key;
+						assetKeys = new int[1];
+						assetKeys[0] = (int)key;
 					}
 				}
 			}
@@ -787,17 +785,16 @@ namespace Welririx.AssetManagement.Building
 			}
 
 			// add the new assets to the AssocAssetList  
-			if (addrkey != null && addrkey.Length > 0)
+			if (assetKeys != null && assetKeys.Length > 0)
 			{
 				// get the comp list
 				IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
 				if (building != null)
 				{
-					foreach (int myKey in addrkey)
+					foreach (int myKey in assetKeys)
 					{
 						// check current grid for this key.
 						bool found = false;
-						IAssetCollection assets = building.AssociatedAssets;
 						foreach (IAsset asset in building.AssociatedAssets)
 						{
 							if (asset.AssetKey == myKey)
@@ -833,8 +830,8 @@ namespace Welririx.AssetManagement.Building
 				object key = keys[0];
 				if (key is IBuilding)
 				{
-					IBuilding temp = (IBuilding)CompList.GetByID(m_ASSET);
-					if (temp != null)
+					IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
+					if (building != null)
 					{
 						string newFloor = ((IBuilding)key).BuildingFloor.FloorID;
 						string newRoom = ((IBuilding)key).BuildingRoom.RoomID;
@@ -855,8 +852,6 @@ namespace Welririx.AssetManagement.Building
 						// refresh the associated assets grid
 						if (result.IsSuccess)
 						{
-							IBuilding building = (IBuilding)CompList.GetByID(m_ASSET);
-
 							RefreshAssocGrid(); 
 							_CurAssocAssetList.Clear();
 						}
@@ -890,14 +885,14 @@ namespace Welririx.AssetManagement.Building
 
 		#region Grid Handling - Supporting Functions
 
-		private int[] GetSelectedKeys(GridState Grid)
+		private int[] GetSelectedKeys(GridState gridState)
 		{
 			int[] keys=null;
-			if (Grid.SelectedRows.Count>0)
+			if (gridState.SelectedRows.Count>0)
 			{
-				keys = new int[Grid.SelectedRows.Count];
+				keys = new int[gridState.SelectedRows.Count];
 				int j = 0;
-				foreach (GridState.GridRow grow in Grid.SelectedRows)
+				foreach (GridState.GridRow grow in gridState.SelectedRows)
 				{
 					foreach (GridState.GridCell gcell in grow.Cells)
 					{
@@ -933,7 +928,7 @@ namespace Welririx.AssetManagement.Building
 
                     while (enumer.MoveNext())
                     {
-                        string AssetKey;
+                        string moniker;
 
                         IAsset assetObj = (IAsset)NewComponent("Welririx.AssetManagement.Asset");
 
@@ -941,8 +936,8 @@ namespace Welririx.AssetManagement.Building
                         {
                             assetObj.AssetKey = ((AssocAsset)enumer.Value).Key;
                             assetObj.LoadByKey();
-                            AssetKey = AssetManagement.BaseClassUtil.GetAssetMonikerFromTypeCode(assetObj.AssetType.AssetType);
-                            IComponent asset = NewComponent(AssetKey);
+                            moniker = AssetManagement.BaseClassUtil.GetAssetMonikerFromTypeCode(assetObj.AssetType.AssetType);
+                            IComponent asset = NewComponent(moniker);
                             if (asset != null)
                             {
                                 asset.SetProperty("AssetKey", ((AssocAsset)enumer.Value).Key);
@@ -1001,7 +996,7 @@ namespace Welririx.AssetManagement.Building
 
 		private string GetGridName(string sName)
 		{
-			string Local_sSeek = "";
+			string sGridKey = "";
 			string tmpKeyID = "";
 			// Find the control value
 
@@ -1014,12 +1009,12 @@ namespace Welririx.AssetManagement.Building
 				
 					if (tmpKeyID.EndsWith(sName))
 					{
-						Local_sSeek = tmpKeyID;
+						sGridKey = tmpKeyID;
 						break;
 					}
 				}
 			}
-			return Local_sSeek;
+			return sGridKey;
 		}
 		#endregion
 	}
