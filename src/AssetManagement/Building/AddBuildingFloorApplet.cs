@@ -16,7 +16,7 @@ namespace Welririx.AssetManagement.Building
 			//Load the Floors storing the Building Key in State
 			this.SaveStateValue("ASSETKEY",AssetKey);
 
-			result = this.OpenModalWindow(@PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
+			result = this.OpenModalWindow(PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
 			return result;
 		}
 

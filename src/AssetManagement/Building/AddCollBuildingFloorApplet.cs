@@ -11,7 +11,7 @@ namespace Welririx.AssetManagement.Building
 		public override Result InitView()
 		{
 			Result result = Result.Success;
-			result = this.OpenModalWindow(@PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
+			result = this.OpenModalWindow(PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
 			return result;
 		}
 

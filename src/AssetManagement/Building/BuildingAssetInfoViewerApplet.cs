@@ -170,7 +170,7 @@ namespace Welririx.AssetManagement.Building
 				{
 					foreach (TabPage tpPage in tpViewer.Controls)
 					{
-						tpPage.AppletId = ((Welririx.Core.Context)VContext).InstanceId;
+						tpPage.AppletId = VContext.InstanceId;
 						switch (tpPage.Method)
 						{
 							case "Rule_swpLocation":

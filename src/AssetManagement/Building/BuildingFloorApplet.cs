@@ -17,7 +17,7 @@ namespace Welririx.AssetManagement.Building
 		{
 			get
 			{
-				return ((Welririx.Core.Context)this.VContext).InstanceId + "_SOURCE";
+				return this.VContext.InstanceId + "_SOURCE";
 			}
 		}
 

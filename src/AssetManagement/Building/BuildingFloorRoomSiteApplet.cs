@@ -45,7 +45,7 @@ namespace Welririx.AssetManagement.Building
 				string OperationSummary = "BuildingFloorRoomSite";
 				myResult += this.LoadLocalString(ref OperationSummary, OperationSummary);
 
-				myResult = this.OpenModalWindow(@PagePath + "/Building/BuildingFloorRoomSite.aspx", 400, 236, OperationSummary);
+				myResult = this.OpenModalWindow(PagePath + "/Building/BuildingFloorRoomSite.aspx", 400, 236, OperationSummary);
 			}
 
 			return myResult;

@@ -19,7 +19,7 @@ namespace Welririx.AssetManagement.Building
 		#region Properties
 		protected string SessionPopupSource
 		{
-			get { return ((Context)VContext).InstanceId + "_SOURCE"; }
+			get { return VContext.InstanceId + "_SOURCE"; }
 		}
 		#endregion
 		#region Setup
@@ -59,7 +59,7 @@ namespace Welririx.AssetManagement.Building
 		{
 			Result result = Result.Success;
 
-			m_AssetKey = (int)GetStateValue("ASSETKEY");;
+			m_AssetKey = (int)GetStateValue("ASSETKEY");
 			IBuilding building = (IBuilding)NewComponent("Welririx.AssetManagement.Building.Building");
 
 

@@ -28,11 +28,11 @@ namespace Welririx.AssetManagement.Building
 		protected override void SaveStateSettings(bool final)
 		{
 			base.SaveStateSettings (final);
-			SaveStateValue("ASSETKEY",(object) m_AssetKey);
-			SaveStateValue("FROMFLOORKEY",(object) m_FromFloorKey);
-			SaveStateValue("FROMROOMKEY",(object) m_FromRoomKey);
-			SaveStateValue("TOFLOORKEY",(object) m_ToFloorKey);
-			SaveStateValue("TOROOMKEY",(object) m_ToRoomKey);
+			SaveStateValue("ASSETKEY",m_AssetKey);
+			SaveStateValue("FROMFLOORKEY",m_FromFloorKey);
+			SaveStateValue("FROMROOMKEY",m_FromRoomKey);
+			SaveStateValue("TOFLOORKEY",m_ToFloorKey);
+			SaveStateValue("TOROOMKEY",m_ToRoomKey);
 		}
 
 		protected override Result RetrieveStateSettings()

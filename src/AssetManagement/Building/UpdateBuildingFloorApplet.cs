@@ -28,7 +28,7 @@ namespace Welririx.AssetManagement.Building
 				myResult = floor.LoadByKey();
 				if (myResult.IsSuccess && !myResult.IsNoDataFound)
 				{
-					myResult = this.OpenModalWindow(@PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
+					myResult = this.OpenModalWindow(PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
 				}
 			}
 			return myResult;

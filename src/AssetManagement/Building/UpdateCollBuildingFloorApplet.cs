@@ -37,7 +37,7 @@ namespace Welririx.AssetManagement.Building
 				}
 			}
 
-			result = this.OpenModalWindow(@PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
+			result = this.OpenModalWindow(PagePath + "/Building/BuildingFloorAdd.aspx", 600, 536, "Building Floor");
 			return result;
 		}
 
