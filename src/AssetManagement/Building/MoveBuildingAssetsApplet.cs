@@ -112,7 +112,7 @@ namespace Welririx.AssetManagement.Building
 		}
 		private bool ValidateFloorAndRooms()
 		{
-			bool source = true;
+			bool valid = true;
 			string from_floor =  (GetControlValue("ebFromFloor")).ToString();
 			string from_room = (GetControlValue("ebFromRoom")).ToString();
 			string to_floor = (GetControlValue("ebToFloor")).ToString();
@@ -124,17 +124,17 @@ namespace Welririx.AssetManagement.Building
 				string res = "FromRequired";
 				LoadLocalString(ref res,res);
 				SetValidationMessage("ebFromFloor",res);
-				source = false;
+				valid = false;
 			}
 			if(to_floor == "" && to_room =="")
 			{
 				string res = "ToRequired";
 				LoadLocalString(ref res,res);
 				SetValidationMessage("ebToFloor",res);
-				source = false;
+				valid = false;
 			}
 			#endregion  Required Field Validation
-			if(source)
+			if(valid)
 			{
 				m_FromFloorKey = 1;
 				m_FromRoomKey = 1;
@@ -157,7 +157,7 @@ namespace Welririx.AssetManagement.Building
 						}
 						if(m_FromFloorKey == 1)
 						{
-							source = false;
+							valid = false;
 							string fl = "FloorInvalid";
 							LoadLocalString(ref fl,fl);
 							SetValidationMessage("ebFromFloor",fl);
@@ -172,7 +172,7 @@ namespace Welririx.AssetManagement.Building
 								m_FromRoomKey = room.RoomDetailKey;
 								if(from_floor != "" && room.Floor.FloorID.ToUpper() != from_floor.ToUpper())
 								{
-									source = false;
+									valid = false;
 									string rf = "RoomNotOnFloor";
 									LoadLocalString(ref rf,rf);
 									SetValidationMessage("ebFromRoom",rf);
@@ -182,7 +182,7 @@ namespace Welririx.AssetManagement.Building
 						}
 						if(m_FromRoomKey == 1)
 						{
-							source = false;
+							valid = false;
 							string rm = "RoomInvalid";
 							LoadLocalString(ref rm,rm);
 							SetValidationMessage("ebFromRoom",rm);
@@ -200,7 +200,7 @@ namespace Welririx.AssetManagement.Building
 						}
 						if(m_ToFloorKey == 1)
 						{
-							source = false;
+							valid = false;
 							string fl = "FloorInvalid";
 							LoadLocalString(ref fl,fl);
 							SetValidationMessage("ebToFloor",fl);
@@ -215,7 +215,7 @@ namespace Welririx.AssetManagement.Building
 								m_ToRoomKey = room.RoomDetailKey;
 								if(to_floor != "" && room.Floor.FloorID.ToUpper() != to_floor.ToUpper())
 								{
-									source = false;
+									valid = false;
 									string rf = "RoomNotOnFloor";
 									LoadLocalString(ref rf,rf);
 									SetValidationMessage("ebToRoom",rf);
@@ -225,7 +225,7 @@ namespace Welririx.AssetManagement.Building
 						}
 						if(m_ToRoomKey == 1)
 						{
-							source = false;
+							valid = false;
 							string rm = "RoomInvalid";
 							LoadLocalString(ref rm,rm);
 							SetValidationMessage("ebToRoom",rm);
@@ -233,7 +233,7 @@ namespace Welririx.AssetManagement.Building
 					}
 				}
 			}
-			return source;
+			return valid;
 		}
 		public Result LoadAssetsGrid()
 		{
