@@ -35,7 +35,7 @@ namespace Welririx.AssetManagement.Building
 		public Result OnSaveRoom()
 		{
 			Result result = Result.Success;
-			bool blnValidFloor = true;
+			bool blnValid = true;
 			int assetKey = (int)GetStateValue("ASSETKEY");
 			
 			if (ValidatePageControls())
@@ -69,13 +69,13 @@ namespace Welririx.AssetManagement.Building
 								string strError = "InvalidFloor";
 								LoadLocalString(ref strError, strError);
 								SetValidationMessage("ebFloorID", strError);
-								blnValidFloor = false;
+								blnValid = false;
 							}
 						}
 					}
 
 
-					if (blnValidFloor)
+					if (blnValid)
 					{
 						IBuildingRoomCollection compCol = (IBuildingRoomCollection) NewComponent("Welririx.AssetManagement.Building.BuildingRoomCollection");
 						if (compCol != null)
@@ -89,7 +89,7 @@ namespace Welririx.AssetManagement.Building
 							{
 								if (room.RoomID==dbRoom.RoomID)
 								{
-									blnValidFloor = false;
+									blnValid = false;
 									SetValidationMessage("ebRoomID", "Duplicate Room ID found");
 									break;
 								}
@@ -97,7 +97,7 @@ namespace Welririx.AssetManagement.Building
 						}
 					}
 
-					if (blnValidFloor)
+					if (blnValid)
 					{
 						dbRoom.Building.AssetKey = assetKey;
 						result += dbRoom.AddRoom();

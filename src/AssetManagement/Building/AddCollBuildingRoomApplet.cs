@@ -21,7 +21,7 @@ namespace Welririx.AssetManagement.Building
 		public Result OnSaveRoom()
 		{
 			Result result = Result.Success;
-			bool blnValidFloor = true;
+			bool blnValid = true;
 
 			if (ValidatePageControls())
 			{
@@ -35,35 +35,35 @@ namespace Welririx.AssetManagement.Building
 						{
 							if (room.RoomID.ToUpper()==dbRoom.RoomID.ToUpper())
 							{
-								blnValidFloor = false;
+								blnValid = false;
 								SetValidationMessage("ebRoomID", "Duplicate Room ID found");
 								break;
 							}
 						}
 					}
-					if (blnValidFloor)
+					if (blnValid)
 					{
 						// Get the Floor ID
 						string strFloorID = GetControlValue("ebFloorID").ToString();
 						if (strFloorID.Length > 0)
 						{
-							blnValidFloor = false;
+							blnValid = false;
 							IBuildingFloorCollection floorCol = (IBuildingFloorCollection)GetDelegateProperty(ParentDelegate, "FloorCollection");
 							foreach (IBuildingFloor floor in floorCol)
 							{
 								if (floor.FloorID.ToUpper() == strFloorID.ToUpper())
 								{
 									dbRoom.Floor.FloorID = floor.FloorID;
-									blnValidFloor = true;
+									blnValid = true;
 									break;
 								}
 							}
-							if (!blnValidFloor)
+							if (!blnValid)
 							{
 								SetValidationMessage("ebFloorID", "Invalid Floor ID");
 							}
 						}
-						if (blnValidFloor)
+						if (blnValid)
 						{
 							roomCol.Add(dbRoom);
 							result += CloseModalView();

@@ -71,7 +71,7 @@ namespace Welririx.AssetManagement.Building
 					//move floor from collection and put new floor in
 					foreach (IBuildingFloor fl in collection)
 					{
-						if (fl.FloorID == strFloorID.ToString())
+						if (fl.FloorID == strFloorID)
 						{
 							myResult = collection.Remove(fl);
 							if (!myResult.IsSuccess) break;

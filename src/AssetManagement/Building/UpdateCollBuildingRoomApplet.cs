@@ -95,7 +95,7 @@ namespace Welririx.AssetManagement.Building
 					{
 						foreach(IBuildingRoom room in roomCol)
 						{
-							if (room.RoomID==strRoomID.ToString())
+							if (room.RoomID==strRoomID)
 							{
 								roomCol.Remove(room);
 								if (!result.IsSuccess)
