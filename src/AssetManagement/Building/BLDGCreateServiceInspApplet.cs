@@ -91,15 +91,18 @@ namespace Welririx.AssetManagement.Building
 
 		protected override string m_APP_SEVERSEARCH
 		{
-			get { return "Welririx.AssetManagement.Building.BLDGServiceObsSeveritySearchApplet"; }					}//end m_APP_SEVERSEARCH
+			get { return "Welririx.AssetManagement.Building.BLDGServiceObsSeveritySearchApplet"; }
+		}//end m_APP_SEVERSEARCH
 
 		protected override string m_APP_OBSSEARCH
 		{
-			get { return "Welririx.AssetManagement.Building.BLDGServiceObsSearchApplet"; }					}//end m_APP_OBSSEARCH
+			get { return "Welririx.AssetManagement.Building.BLDGServiceObsSearchApplet"; }
+		}//end m_APP_OBSSEARCH
 
 		protected override string m_APP_COMPTYPESEARCH
 		{
-			get { return "Welririx.AssetManagement.Building.BLDGCompTypeSearchApplet"; }					}//end m_APP_COMPTYPESEARCH
+			get { return "Welririx.AssetManagement.Building.BLDGCompTypeSearchApplet"; }
+		}//end m_APP_COMPTYPESEARCH
 
 		protected override Result SetDefaultValues()
 		{
