@@ -572,9 +572,8 @@ namespace Welririx.AssetManagement.Building
 
                 if ((m_BldgRoomList != null) && (m_BldgRoomList.Count > 0))
                 {
-                    foreach (Object objRoom in m_BldgRoomList)
+                    foreach (IBuildingRoom bldgRoom in m_BldgRoomList)
                     {
-                        IBuildingRoom bldgRoom = (IBuildingRoom)objRoom;
                         if (bldgRoom.RoomID == tmpDeletedKey)
                         {
                             m_BldgRoomList.Remove(bldgRoom);
@@ -616,10 +615,8 @@ namespace Welririx.AssetManagement.Building
             if ((m_BldgRoomList != null) && (m_BldgRoomList.Count > 0))
             {
                 // load up the collection
-                foreach (Object objRoom in m_BldgRoomList)
+                foreach (IBuildingRoom bldgRoom in m_BldgRoomList)
                 {
-                    IBuildingRoom bldgRoom = (IBuildingRoom)objRoom;
-
                     dt.Rows.Add(new object[] {	bldgRoom.RoomID.ToString(),
                         bldgRoom.Description.ToString(),
 										 bldgRoom.Floor.FloorID.ToString(),
@@ -664,10 +661,8 @@ namespace Welririx.AssetManagement.Building
 
             if ((bldgAsset != null) && (m_BldgRoomList != null) && (AssetKey > 1) && (m_BldgRoomList.Count > 0))
             {
-                foreach (Object obj in m_BldgRoomList)
+                foreach (IBuildingRoom bldgRoom in m_BldgRoomList)
                 {
-                    IBuildingRoom bldgRoom = (IBuildingRoom)obj;
-
                     if (bldgRoom != null)
                     {
                         try
